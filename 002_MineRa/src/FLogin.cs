@@ -2,14 +2,14 @@ using System;
 using System.Windows.Forms;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 using Autodesk.DataManagement.Client.Framework.Vault.Results;
-using SolviRia_utility;
+using HyDrawVault_utility;
 using VaultAPI_Interface;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Principal;
 using System.Drawing;
 using VaultLocalization;
-using JalnoVikCAD2026_Utility;
+using HyDrawCAD2026_Utility;
 
 namespace MineRa
 {

@@ -573,6 +573,7 @@ namespace HyDrawVault_Revision
             // The style name is the block name plus the unit enum name minus its first character,
             // so "eFeetInches" gives "vaac_RevBlockFeetInches" and each drawing unit keeps its own
             // table style.
+            oSettings = HyDrawCAD2026_Utility.CUtility.ReadData(doc);
             string styleName = blkDef + oSettings.DrawingUnit.ToString().Remove(0,1);
             PromptPointResult ppr = ed.GetPoint(string.Format("\n{0} ", resmanager.GetString("SpecifyPointForTableInsertion")));
             if (ppr.Status == PromptStatus.OK)
@@ -584,7 +585,6 @@ namespace HyDrawVault_Revision
                 DBDictionary dictTS = (DBDictionary)tr.GetObject(doc.Database.TableStyleDictionaryId, OpenMode.ForRead);
                 ObjectId tsId;
                 TableStyle tb = new TableStyle();
-                oSettings = HyDrawCAD2026_Utility.CUtility.ReadData(doc);
                 // An existing style is reused as it is, and the text height and margins are
                 // applied only when the style is first created.
                 if (dictTS.Contains(styleName))

@@ -137,6 +137,8 @@ namespace VaultAPI_Interface
             // Rewrites the local working-folder root as "$" so the path can be looked up as a
             // vault path. This expects the local path to lie under the "$" working folder.
             localPath = localPath.Replace(vaultRootDirectory, "$");
+            // Path.GetDirectoryName gives '/' separators under Mono; the walk below splits on '\'.
+            localPath = localPath.Replace('/', '\\');
             List<string> list = localPath.Split('\\').ToList();
             bool flag = true;
             string checkFolder = localPath;
@@ -442,7 +444,7 @@ namespace VaultAPI_Interface
             return string.Empty;
         }
 
-        public static void GetPrimarySecondaryTertiaryRevisionNumber(Connection m_conn, FileIteration ofileiteration, ref string primary, ref string secondary, ref string tertiary)
+        public static void GetPrimarySecondaryTertiaryRevisionNumber(Connection m_conn, FileIteration ofileiteration, out string primary, out string secondary, out string tertiary)
         {
             try
             {

@@ -1,0 +1,179 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Security.Principal;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.Runtime;
+using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
+using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
+using HyDrawVault_Check_In_Check_Out;
+using HyDrawVault_Revision;
+using HyDrawVault_utility;
+using MineRa;
+using VaultAdd_Change_State;
+using VaultAPI_Interface;
+using VaultOpen;
+using AcApp = Autodesk.AutoCAD.ApplicationServices.Application;
+
+[assembly: CommandClass(typeof(HyDrawVault.Commands))]
+[assembly: ExtensionApplication(typeof(HyDrawVault.Plugin))]
+
+namespace HyDrawVault
+{
+    /// <summary>
+    /// Loads and unloads the plug-in: the automatic login at start, the clean-up at exit.
+    /// </summary>
+    public class Plugin : IExtensionApplication
+    {
+        public void Initialize()
+        {
+            using (var options = new Vault_Options.Vault_Options(null))
+            {
+                var config = options.GetConfig();
+                if (config != null && config.AutoLogin)
+                {
+                    AcApp.ShowModalDialog(new FLogin(false));
+                }
+            }
+        }
+
+        public void Terminate()
+        {
+            OpenFileCommand.OnExit();
+            AutodeskVault.CloseAllConnections();
+        }
+    }
+
+    /// <summary>
+    /// One command per job; each dialog is shown modally, as AutoCAD shows a plug-in's dialogs.
+    /// </summary>
+    public class Commands
+    {
+        /// <summary>
+        /// The connection the last login left open, found with the saved login choices.
+        /// </summary>
+        public static Connection ExistingConnection()
+        {
+            utility saved = new utility();
+            string user = saved.WindowsAuthentication ? WindowsIdentity.GetCurrent().Name : saved.UserName;
+            return AutodeskVault.GetExistingConnection(saved.ServerName.Split('^').Last(), saved.VaultVersion.Split('^').Last(), user, saved.Password, saved.WindowsAuthentication);
+        }
+
+        /// <summary>
+        /// With no open connection the login dialog is shown first; null when there is still none.
+        /// </summary>
+        static Connection GetConnection()
+        {
+            Connection conn = ExistingConnection();
+            if (conn == null)
+            {
+                AcApp.ShowModalDialog(new FLogin(true));
+                conn = ExistingConnection();
+            }
+            return conn;
+        }
+
+        static Document ActiveDocument => AcApp.DocumentManager.MdiActiveDocument;
+
+        static FileIteration ActiveFile(Connection conn)
+        {
+            return AutodeskVault.getFileIteration(Path.GetDirectoryName(ActiveDocument.Name), Path.GetFileName(ActiveDocument.Name), conn);
+        }
+
+        [CommandMethod("VAULTLOGIN")]
+        public void Login()
+        {
+            AcApp.ShowModalDialog(new FLogin(true));
+        }
+
+        [CommandMethod("VAULTLOGOUT")]
+        public void Logout()
+        {
+            Connection conn = ExistingConnection();
+            if (conn != null) AutodeskVault.Logout(conn);
+        }
+
+        [CommandMethod("VAULTCHECKIN")]
+        public void CheckIn()
+        {
+            Connection conn = GetConnection();
+            if (conn == null) return;
+            string name = ActiveDocument.Name;
+            FileIteration file = ActiveFile(conn);
+            string workingRoot = conn.WorkingFoldersManager.GetAllWorkingFolders(true)["$"].FullPath;
+            if (file != null)
+            {
+                AcApp.ShowModalDialog(new FCheckIn(name, true, false, conn, null, file));
+            }
+            else if (Path.GetFullPath(name).StartsWith(Path.GetFullPath(workingRoot), StringComparison.OrdinalIgnoreCase))
+            {
+                // Vault folders are made from the drawing's local path by AddNewFile.
+                AcApp.ShowModalDialog(new FCheckIn(name, true, true, conn, null, null));
+            }
+            else
+            {
+                AcApp.ShowModalDialog(new FAddNewFolder(false, AutodeskVault.AddFolderInDictionaryforopen(1, conn), conn, null));
+            }
+        }
+
+        [CommandMethod("VAULTOPEN")]
+        public void Open()
+        {
+            Connection conn = GetConnection();
+            if (conn == null) return;
+            AcApp.ShowModalDialog(new OpenVault(AutodeskVault.AddFolderInDictionaryforopen(1, conn), conn));
+        }
+
+        [CommandMethod("VAULTREVISE")]
+        public void Revise()
+        {
+            Connection conn = GetConnection();
+            if (conn == null) return;
+            AcApp.ShowModalDialog(new frmRevise(conn, ActiveFile(conn), true, Path.GetFileName(ActiveDocument.Name)));
+        }
+
+        [CommandMethod("VAULTCHANGESTATE")]
+        public void ChangeLifecycleState()
+        {
+            Connection conn = GetConnection();
+            if (conn == null) return;
+            AcApp.ShowModalDialog(new ChangeState(conn, ActiveFile(conn)));
+        }
+
+        [CommandMethod("VAULTOPTIONS")]
+        public void Options()
+        {
+            AcApp.ShowModalDialog(new Vault_Options.Vault_Options(ExistingConnection()));
+        }
+
+        [CommandMethod("VAULTREVTABLE")]
+        public void InsertRevisionTable()
+        {
+            Connection conn = GetConnection();
+            if (conn == null) return;
+            RevisionTable table = new RevisionTable();
+            if (!table.CheckCreateRevisionTable()) return;
+            var files = table.GetAllFilesForRevisionTable(conn, ActiveFile(conn));
+            files = table.FilterFileFromContentTab(conn, table.FilterFileFromFilterTab(files));
+            table.CreateTable(table.GetRevisionDataTable(conn, files));
+        }
+
+        [CommandMethod("VAULTUNDOCHECKOUT")]
+        public void UndoCheckOut()
+        {
+            Connection conn = GetConnection();
+            if (conn == null) return;
+            FileIteration file = ActiveFile(conn);
+            var undone = AutodeskVault.UndoCheckOut(conn, file, true);
+            // The local copy is replaced by the vault's.
+            string local = ActiveDocument.Name;
+            if (File.Exists(local))
+            {
+                File.SetAttributes(local, FileAttributes.Normal);
+                File.Delete(local);
+            }
+            AutodeskVault.Downloadfiles(conn, new FileIteration(conn, undone));
+        }
+    }
+}
