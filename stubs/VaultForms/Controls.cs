@@ -175,6 +175,12 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Forms.Controls
 
         void OnContentReset(object sender, EventArgs e) => Refill();
 
+        protected override void Dispose(bool disposing)
+        {
+            m_filling = true;   // the grid clears its selection while it goes; the model keeps its own
+            base.Dispose(disposing);
+        }
+
         PropertyDefinition Definition(string name)
         {
             PropertyDefinitionDictionary defs = m_config.PropertyDefinitions;
@@ -193,7 +199,9 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Forms.Controls
 
         void BuildColumns()
         {
+            m_filling = true;
             m_grid.Columns.Clear();
+            m_filling = false;
             if (m_config == null) return;
             List<string> names = m_layout.Columns == 0 ? m_config.Columns
                 : m_layout.Columns == 1 ? m_config.QuickListColumns : new List<string> { "EntityIcon", "Name" };
@@ -272,8 +280,11 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Forms.Controls
             if (sender == this) return;
             DataGridViewRow row = m_grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => BrowseVaultNavigationModel.Same((IEntity)r.Tag, e.Entity));
             if (row == null || m_grid.Columns.Count == 0) return;
+            m_filling = true;
             m_grid.CurrentCell = row.Cells[0];
             row.Selected = true;
+            m_filling = false;
+            OnGridSelectionChanged(this, EventArgs.Empty);
         }
 
         void OnModelSelection(object sender, SelectionChangedEventArgs e)
