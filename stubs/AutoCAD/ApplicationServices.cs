@@ -14,7 +14,10 @@ namespace Autodesk.AutoCAD.ApplicationServices
     {
         public static DocumentCollection DocumentManager => Core.Application.DocumentManager;
 
-        public static DialogResult ShowModalDialog(Form formToShow) => formToShow.ShowDialog();
+        static Form mainWindow;
+
+        /// <summary>Shown over AutoCAD's main window, which owns the dialog.</summary>
+        public static DialogResult ShowModalDialog(Form formToShow) => formToShow.ShowDialog(mainWindow ?? (mainWindow = new Form { Text = "AutoCAD" }));
 
         public static DialogResult ShowModalDialog(IWin32Window owner, Form formToShow) => formToShow.ShowDialog(owner);
     }
