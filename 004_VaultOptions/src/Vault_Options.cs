@@ -521,10 +521,10 @@ namespace Vault_Options
 
             try
             {
-                if (DGVRevTbl.SelectedCells == null || DGVRevTbl.SelectedCells.Count == 0)
+                if (DGVRevTbl.SelectedCells == null || DGVRevTbl.SelectedCells.Count == 0 || DGVRevTbl.SelectedRows.Count == 0)
                     return;
                 // With FullRowSelect on and MultiSelect off, the first selected cell gives the
-                // single selected row.
+                // single selected row (Mono clears the row before its cells on a row change).
                 int rowcnt = DGVRevTbl.SelectedCells[0].RowIndex;
                 BtnDelete.Enabled = true;
                 BtnMoveUp.Enabled = rowcnt > 0;
