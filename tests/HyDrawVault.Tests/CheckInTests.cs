@@ -13,92 +13,18 @@ using CheckInSettings = HyDrawVault_Check_In_Check_Out.Properties.Settings;
 
 namespace HyDrawVault.Tests
 {
-    /// <summary>
-    /// A variant of Ui.Run for dialogs that open further dialogs: a step is taken off the queue
-    /// before it runs (so the dialog it opens meets the next step), a failing step closes its form
-    /// and fails the test, and message boxes are answered by clicking the button of that name
-    /// (Close() answers Cancel; Mono's Yes button carries no DialogResult). Plus reflection for
-    /// the forms' private members.
-    /// </summary>
-    internal static class Modal
-    {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-
-        public sealed class Step { internal Type Type; internal Action<Form> Act; }
-        public static Step On<T>(Action<T> act) where T : Form => new Step { Type = typeof(T), Act = f => act((T)f) };
-
-        public static List<string> Run(Action action, DialogResult answer, params Step[] steps)
-        {
-            var messages = new List<string>();
-            var pending = new Queue<Step>(steps);
-            var seen = new HashSet<Form>();
-            Exception failure = null;
-            DateTime end = DateTime.Now.AddSeconds(30);
-            EventHandler tick = null;
-            tick = (s, e) =>
-            {
-                if (DateTime.Now > end)
-                {   // a dialog nobody answers: close them all rather than hang the run
-                    failure = failure ?? new TimeoutException("dialogs still open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)));
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
-                    return;
-                }
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!f.Visible || seen.Contains(f)) continue;
-                    seen.Add(f);
-                    if (f.GetType().GetField("msgbox_text", Any) is FieldInfo text)
-                    {
-                        messages.Add((string)text.GetValue(f));
-                        Button b = Get<Button[]>(f, "buttons").FirstOrDefault(x => x != null && x.Text.Replace("&", "") == answer.ToString());
-                        if (b != null) b.PerformClick(); else f.Close();
-                    }
-                    else if (failure == null && pending.Count > 0 && pending.Peek().Type.IsInstanceOfType(f))
-                    {
-                        // Mono does not tick a timer again while its handler runs, so the dialogs
-                        // this step opens get a timer of their own.
-                        var inner = new Timer { Interval = 50 };
-                        inner.Tick += tick;
-                        inner.Start();
-                        try { pending.Dequeue().Act(f); }
-                        catch (Exception ex) { failure = failure ?? ex; if (!f.IsDisposed) f.Close(); }
-                        finally { inner.Stop(); inner.Dispose(); }
-                    }
-                    else { messages.Add("unexpected " + f.GetType().Name); f.Close(); }
-                    return;
-                }
-            };
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += tick;
-            timer.Start();
-            try { action(); }
-            finally { timer.Stop(); timer.Dispose(); }
-            if (failure != null) throw new Exception("dialog step failed: " + failure.Message, failure);
-            Assert.Empty(pending);
-            return messages;
-        }
-
-        static MemberInfo Member(Type t, string name) =>
-            t == null ? throw new MissingMemberException(name) : (MemberInfo)t.GetField(name, Any) ?? t.GetMethod(name, Any) ?? Member(t.BaseType, name);
-        public static T Get<T>(object o, string name) => (T)((FieldInfo)Member(o.GetType(), name)).GetValue(o);
-        public static object Call(object o, string name, params object[] args) => ((MethodInfo)Member(o.GetType(), name)).Invoke(o, args);
-        public static void Click(object form, string button) => Get<Button>(form, button).PerformClick();
-        public static string Msg(string key) => new VaultLocalization.ResManager().GetString(key);
-        public static string Norm(string path) => path.Replace('\\', '/').TrimEnd('/');
-    }
-
     public class CheckInTests : VaultTest
     {
-        static Modal.Step Picker(string node, Action<FAddNewFolder> more = null) => Modal.On<FAddNewFolder>(f =>
+        static Ui.Step Picker(string node, Action<FAddNewFolder> more = null) => Ui.On<FAddNewFolder>(f =>
         {
             more?.Invoke(f);
             FAddNewFolder.treeViewNewFolder.SelectedNode = FAddNewFolder.treeViewNewFolder.Nodes.Find(node, true).Single();
-            Modal.Click(f, "BtnOK");
+            Click(f, "BtnOK");
         });
 
-        static Modal.Step CheckInDialog(string comment = "", bool keep = false, bool close = false, bool visualization = false) => Modal.On<FCheckIn>(f =>
+        static Ui.Step CheckInDialog(string comment = "", bool keep = false, bool close = false, bool visualization = false) => Ui.On<FCheckIn>(f =>
         {
-            Modal.Get<TextBox>(f, "txtComment").Text = comment;
+            Field<TextBox>(f, "txtComment").Text = comment;
             f.CkbKeepfilechecked.Checked = keep;
             f.CkbCloseFiles.Checked = close;
             f.CkbCreate_Visualization_Attachment.Checked = visualization;
@@ -109,7 +35,7 @@ namespace HyDrawVault.Tests
         static long Folder(Connection conn, string path) => AutodeskVault.GetFolderByPath(conn, path)?.Id ?? 0;
         static string Local(Connection conn, string vaultFolder) => AutodeskVault.GetLocalWorkingFolder(conn, vaultFolder);
         static Autodesk.AutoCAD.ApplicationServices.Document Active => AcApp.DocumentManager.MdiActiveDocument;
-        static string Vaulted(string folder) => Modal.Msg("YouAreNowWorkingOnTheVaultedCopyOfThe") + " Plan.dwg " + Modal.Msg("LocatedAt") + " " + folder;
+        static string Vaulted(string folder) => Res("YouAreNowWorkingOnTheVaultedCopyOfThe") + " Plan.dwg " + Res("LocatedAt") + " " + folder;
         static byte[] Bytes(Connection conn, long versionId) => conn.WebServiceManager.DocumentService.GetDownloadTicketsByFileIds(new[] { versionId })[0].Bytes;
 
         [Fact]
@@ -120,18 +46,18 @@ namespace HyDrawVault.Tests
             AutodeskVault.createNewFolder(projects.Id, conn, false, "Sub");
             Outside("plan");
 
-            var messages = Modal.Run(() => Commands.CheckIn(), DialogResult.OK,
+            var messages = Ui.Run(() => Commands.CheckIn(), DialogResult.OK,
                 Picker("$/Projects/Sub/", f =>
                 {
                     TreeView tree = FAddNewFolder.treeViewNewFolder;
                     Assert.Empty(tree.Nodes.Find("$/Projects/Sub/", true));
                     TreeNode node = tree.Nodes.Find("$/Projects/", true).Single();
-                    Modal.Call(f, "treeViewNewFolder_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
+                    Call(f, "treeViewNewFolder_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
                     Assert.True(node.IsExpanded);
                 }),
-                Modal.On<FCheckIn>(f =>
+                Ui.On<FCheckIn>(f =>
                 {
-                    Modal.Get<TextBox>(f, "txtComment").Text = " first issue ";
+                    Field<TextBox>(f, "txtComment").Text = " first issue ";
                     f.CkbKeepfilechecked.Checked = true;
                     Assert.False(f.CkbCloseFiles.Enabled);
                     f.BtnOK.PerformClick();
@@ -143,7 +69,7 @@ namespace HyDrawVault.Tests
             Assert.Equal("first issue", file.Comment);
             Assert.True(file.IsCheckedOut);
             Assert.Equal("plan", File.ReadAllText(Path.Combine(folder, "Plan.dwg")));
-            Assert.Equal(Modal.Norm(Path.Combine(folder, "Plan.dwg")), Modal.Norm(Active.Name));
+            Assert.Equal(Norm(Path.Combine(folder, "Plan.dwg")), Norm(Active.Name));
             Assert.False(Active.IsReadOnly);
             Assert.Equal(1, AcApp.DocumentManager.Count);
         }
@@ -155,7 +81,7 @@ namespace HyDrawVault.Tests
         {
             var conn = Login();
             string outside = Outside();
-            var messages = Modal.Run(() => Commands.CheckIn(), DialogResult.OK, Picker("$/"), CheckInDialog("", keep, close, visualization));
+            var messages = Ui.Run(() => Commands.CheckIn(), DialogResult.OK, Picker("$/"), CheckInDialog("", keep, close, visualization));
 
             string folder = Local(conn, "$"), copy = Path.Combine(folder, "Plan.dwg");
             var file = AutodeskVault.getFileIteration(folder, "Plan.dwg", conn);
@@ -173,7 +99,7 @@ namespace HyDrawVault.Tests
                 Assert.Equal(new[] { Vaulted(folder) }, messages);
                 Assert.True(File.Exists(outside));
                 Assert.True(File.GetAttributes(copy).HasFlag(FileAttributes.ReadOnly));
-                Assert.Equal(Modal.Norm(copy), Modal.Norm(Active.Name));
+                Assert.Equal(Norm(copy), Norm(Active.Name));
                 Assert.True(Active.IsReadOnly);
             }
         }
@@ -184,17 +110,17 @@ namespace HyDrawVault.Tests
             var conn = Login();
             var existing = AddToVault(conn, "Projects/Plan.dwg", "vaulted");
             string outside = Outside();
-            var messages = Modal.Run(() => Commands.CheckIn(), DialogResult.OK, Modal.On<FAddNewFolder>(f =>
+            var messages = Ui.Run(() => Commands.CheckIn(), DialogResult.OK, Ui.On<FAddNewFolder>(f =>
             {
                 FAddNewFolder.treeViewNewFolder.SelectedNode = FAddNewFolder.treeViewNewFolder.Nodes.Find("$/Projects/", true).Single();
-                Modal.Click(f, "BtnOK");
+                Click(f, "BtnOK");
                 Assert.True(f.Visible);
-                Modal.Click(f, "BtnCancel");
+                Click(f, "BtnCancel");
             }));
 
-            Assert.Equal(new[] { Modal.Msg("FileAlreadyPresentAt") + " " + Local(conn, "$/Projects/") + ". " + Modal.Msg("PleaseChooseAnotherName") }, messages);
+            Assert.Equal(new[] { Res("FileAlreadyPresentAt") + " " + Local(conn, "$/Projects/") + ". " + Res("PleaseChooseAnotherName") }, messages);
             Assert.Equal(1, AutodeskVault.getFileVersionCount(conn, existing.EntityMasterId));
-            Assert.Equal(Modal.Norm(outside), Modal.Norm(Active.Name));
+            Assert.Equal(Norm(outside), Norm(Active.Name));
         }
 
         [Fact]
@@ -207,9 +133,9 @@ namespace HyDrawVault.Tests
             File.WriteAllText(other, "someone else's");
             string outside = Outside();
 
-            var messages = Modal.Run(() => Commands.CheckIn(), DialogResult.OK, Picker("$/Projects/"), CheckInDialog());
+            var messages = Ui.Run(() => Commands.CheckIn(), DialogResult.OK, Picker("$/Projects/"), CheckInDialog());
 
-            Assert.Equal(new[] { Modal.Msg("FileAlreadyPresentAt") + " " + Path.Combine(Local(conn, "$/Projects/"), "Plan.dwg") }, messages);
+            Assert.Equal(new[] { Res("FileAlreadyPresentAt") + " " + Path.Combine(Local(conn, "$/Projects/"), "Plan.dwg") }, messages);
             Assert.Equal("someone else's", File.ReadAllText(other));
             Assert.Equal("mine", File.ReadAllText(outside));
             Assert.Null(AutodeskVault.getFileIteration(Local(conn, "$/Projects"), "Plan.dwg", conn));
@@ -223,16 +149,16 @@ namespace HyDrawVault.Tests
             AutodeskVault.createNewFolder(projects.Id, conn, false, "Sub");
             Outside();
 
-            var messages = Modal.Run(() => Commands.CheckIn(), DialogResult.OK,
+            var messages = Ui.Run(() => Commands.CheckIn(), DialogResult.OK,
                 Picker("$/Projects/New/", f =>
                 {
                     FAddNewFolder.treeViewNewFolder.SelectedNode = FAddNewFolder.treeViewNewFolder.Nodes.Find("$/Projects/", true).Single();
-                    Modal.Click(f, "btnNewFolder");
+                    Click(f, "btnNewFolder");
                     Assert.Equal("$/Projects/New/", FAddNewFolder.treeViewNewFolder.SelectedNode.Name);
                 }),
-                Modal.On<FCreateFolder>(f =>
+                Ui.On<FCreateFolder>(f =>
                 {
-                    TextBox name = Modal.Get<TextBox>(f, "txtFolderName");
+                    TextBox name = Field<TextBox>(f, "txtFolderName");
                     foreach (string text in new[] { "  ", "sub", " New " })
                     {
                         name.Text = text;
@@ -241,7 +167,7 @@ namespace HyDrawVault.Tests
                 }),
                 CheckInDialog());
 
-            Assert.Equal(new[] { Modal.Msg("FolderNameIsEmpty"), "A folder named 'sub' already exists.", Vaulted(Local(conn, "$/Projects/New/")) }, messages);
+            Assert.Equal(new[] { Res("FolderNameIsEmpty"), "A folder named 'sub' already exists.", Vaulted(Local(conn, "$/Projects/New/")) }, messages);
             Assert.Equal(new[] { "$/Projects/New", "$/Projects/Sub" }, conn.FolderManager.GetChildFolders(new Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities.Folder(conn, projects), false, false).Select(x => x.FullName));
             Assert.NotNull(AutodeskVault.getFileIteration(Local(conn, "$/Projects/New"), "Plan.dwg", conn));
         }
@@ -258,7 +184,7 @@ namespace HyDrawVault.Tests
             File.WriteAllText(local, "v2");
             OpenDrawing(local);
 
-            var messages = Modal.Run(() => Commands.CheckIn(), DialogResult.OK, CheckInDialog("second", keep));
+            var messages = Ui.Run(() => Commands.CheckIn(), DialogResult.OK, CheckInDialog("second", keep));
 
             Assert.Empty(messages);
             var latest = AutodeskVault.getFileIteration(Path.GetDirectoryName(local), "Plan.dwg", conn);
@@ -267,7 +193,7 @@ namespace HyDrawVault.Tests
             Assert.Equal("v2", System.Text.Encoding.UTF8.GetString(Bytes(conn, latest.EntityIterationId)));
             Assert.Equal(keep, latest.IsCheckedOut);
             Assert.Equal(keep, !File.GetAttributes(local).HasFlag(FileAttributes.ReadOnly));
-            Assert.Equal(Modal.Norm(local), Modal.Norm(Active.Name));
+            Assert.Equal(Norm(local), Norm(Active.Name));
         }
 
         [Fact]
@@ -278,14 +204,14 @@ namespace HyDrawVault.Tests
             string local = Path.Combine(Working, "A", "B", "C", "Plan.dwg");
             OpenDrawing(local, "plan");
 
-            var messages = Modal.Run(() => Commands.CheckIn(), DialogResult.OK, CheckInDialog("made"));
+            var messages = Ui.Run(() => Commands.CheckIn(), DialogResult.OK, CheckInDialog("made"));
 
             Assert.Equal(new[] { Vaulted(Path.GetDirectoryName(local)) }, messages);
             Assert.NotEqual(0, Folder(conn, "$/A/B/C"));
             var file = AutodeskVault.getFileIteration(Path.GetDirectoryName(local), "Plan.dwg", conn);
             Assert.Equal("made", file.Comment);
             Assert.Equal(Folder(conn, "$/A/B/C"), file.FolderId);
-            Assert.Equal(Modal.Norm(local), Modal.Norm(Active.Name));
+            Assert.Equal(Norm(local), Norm(Active.Name));
             Assert.True(Active.IsReadOnly);
         }
     }

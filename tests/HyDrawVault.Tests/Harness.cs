@@ -10,6 +10,7 @@ using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
 using MineRa;
 using VaultAPI_Interface;
+using Xunit;
 
 namespace HyDrawVault.Tests
 {
@@ -30,6 +31,17 @@ namespace HyDrawVault.Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
             Directory.CreateDirectory(Working);
         }
+
+        public const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        static MemberInfo Member(Type t, string name) =>
+            t == null ? throw new MissingMemberException(name) : (MemberInfo)t.GetField(name, Any) ?? t.GetMethod(name, Any) ?? Member(t.BaseType, name);
+        /// <summary>A form's or control's private field, and its private methods.</summary>
+        public static T Field<T>(object o, string name) => (T)((FieldInfo)Member(o.GetType(), name)).GetValue(o);
+        protected static object Call(object o, string name, params object[] args) => ((MethodInfo)Member(o.GetType(), name)).Invoke(o, args);
+        protected static void Click(object form, string button) => Field<Button>(form, button).PerformClick();
+        protected static string Res(string key) => new VaultLocalization.ResManager().GetString(key);
+        protected static string Norm(string path) => path.Replace('\\', '/').TrimEnd('/');
 
         public void Dispose()
         {
@@ -73,44 +85,69 @@ namespace HyDrawVault.Tests
 
     /// <summary>
     /// Drives modal dialogs from a WinForms timer started before the call that shows them: each
-    /// step acts on the next form it accepts; message boxes are read and closed.
+    /// step acts on the next form of its type (a step is taken off the queue before it runs, so a
+    /// dialog it opens meets the next step); message boxes are read and answered by clicking the
+    /// button of the given answer (Close() answers Cancel). A failing step closes its form and
+    /// fails the test; dialogs still open after 30 s are closed rather than hang the run.
     /// </summary>
     public static class Ui
     {
-        public static Func<Form, bool> On<T>(Action<T> act) where T : Form =>
-            f => { if (!(f is T t)) return false; act(t); return true; };
+        public sealed class Step { internal Type Type; internal Action<Form> Act; }
+        public static Step On<T>(Action<T> act) where T : Form => new Step { Type = typeof(T), Act = f => act((T)f) };
+
+        public static List<string> Run(Action action, params Step[] steps) => Run(action, DialogResult.OK, steps);
 
         /// <summary>Runs the action; returns the texts of the message boxes shown meanwhile.</summary>
-        public static List<string> Run(Action action, params Func<Form, bool>[] steps)
+        public static List<string> Run(Action action, DialogResult answer, params Step[] steps)
         {
             var messages = new List<string>();
-            var pending = new Queue<Func<Form, bool>>(steps);
+            var pending = new Queue<Step>(steps);
             var seen = new HashSet<Form>();
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            Exception failure = null;
+            DateTime end = DateTime.Now.AddSeconds(30);
+            EventHandler tick = null;
+            tick = (s, e) =>
             {
+                if (DateTime.Now > end)
+                {
+                    failure = failure ?? new TimeoutException("dialogs still open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)));
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
+                    return;
+                }
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (!f.Visible || seen.Contains(f)) continue;
-                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    if (text != null)
+                    bool box = f.GetType().GetField("msgbox_text", VaultTest.Any) != null;
+                    // A dialog no step waits for is left to close itself (or to the watchdog).
+                    if (!f.Visible || seen.Contains(f) || (!box && (failure != null || pending.Count == 0))) continue;
+                    seen.Add(f);
+                    if (box)
                     {
-                        seen.Add(f);
-                        messages.Add((string)text.GetValue(f));
-                        f.Close();
+                        messages.Add(VaultTest.Field<string>(f, "msgbox_text"));
+                        Button b = VaultTest.Field<Button[]>(f, "buttons").FirstOrDefault(x => x != null && x.Text.Replace("&", "") == answer.ToString());
+                        if (b != null) b.PerformClick(); else f.Close();
                     }
-                    else if (pending.Count > 0)
+                    else if (pending.Peek().Type.IsInstanceOfType(f))
                     {
-                        seen.Add(f);
-                        if (pending.Peek()(f)) pending.Dequeue();
-                        else { messages.Add("unexpected " + f.GetType().Name); f.Close(); }
-                        return;
+                        // Mono does not tick a timer again while its handler runs, so the dialogs
+                        // this step opens get a timer of their own.
+                        var inner = new Timer { Interval = 50 };
+                        inner.Tick += tick;
+                        inner.Start();
+                        try { pending.Dequeue().Act(f); }
+                        catch (Exception ex) { failure = failure ?? ex; if (!f.IsDisposed) f.Close(); }
+                        finally { inner.Stop(); inner.Dispose(); }
                     }
+                    else { messages.Add("unexpected " + f.GetType().Name); f.Close(); }
+                    return;
                 }
             };
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += tick;
             timer.Start();
             try { action(); }
             finally { timer.Stop(); timer.Dispose(); }
+            if (failure != null) throw new Exception("dialog step failed: " + failure.Message, failure);
+            Assert.Empty(pending);
             return messages;
         }
     }

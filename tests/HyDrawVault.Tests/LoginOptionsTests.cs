@@ -16,11 +16,6 @@ namespace HyDrawVault.Tests
     /// <summary>Jobs 1 and 2 (login dialog, automatic login) and 11 (the options dialog).</summary>
     public class LoginOptionsTests : VaultTest
     {
-        static string Res(string key) => new VaultLocalization.ResManager().GetString(key);
-        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        /// <summary>A step run after the timer tick that found the form: Mono does not tick again inside a
-        /// tick, so a message box shown from within one would never be closed.</summary>
-        static Func<Form, bool> Later<T>(Action<T> act) where T : Form => Ui.On<T>(f => f.BeginInvoke((Action)(() => act(f))));
 
         /// <summary>Types into a combo box's edit part as a user does (setting Text picks the item that matches ignoring case).</summary>
         static void Type(ComboBox c, string s) => Field<TextBox>(c, "textbox_ctrl").Text = s;
@@ -112,7 +107,7 @@ namespace HyDrawVault.Tests
         public void Login_refuses_each_error_kind_with_its_message(int auth, string user, string server, string vault, string password, string message, bool expands)
         {
             bool open = false, expanded = false;
-            var msgs = Ui.Run(() => Commands.Login(), Later<FLogin>(f =>
+            var msgs = Ui.Run(() => Commands.Login(), Ui.On<FLogin>(f =>
             {
                 if (f.BtnCollapse.Text == "<<") f.BtnCollapse.PerformClick();
                 f.CmbAuthentication.SelectedIndex = auth;
@@ -152,9 +147,7 @@ namespace HyDrawVault.Tests
 
         static DataGridView Grid(Options f) => Field<DataGridView>(f, "DGVRevTbl");
         static void Ok(Options f) => Field<Button>(f, "BtnOk").PerformClick();
-        // As a click on the row. Under Mono, changing the row clears the old selection first and raises
-        // SelectionChanged with no selected row, which Vault_Options.ChangeDGVCellStyleForUnselectedRow does not allow
-        // for ("Index was out of range" box).
+        // As a click on the row.
         static void SelectRow(DataGridView g, int i) => g.CurrentCell = g.Rows[i].Cells[0];
 
         [Fact]
@@ -163,7 +156,7 @@ namespace HyDrawVault.Tests
             Login();
             OpenDrawing(Path.Combine(Working, "m.dwg")).Database.Measurement = MeasurementValue.Metric;
             string[] loaded = null;
-            var msgs = Ui.Run(() => Commands.Options(), Later<Options>(f =>
+            var msgs = Ui.Run(() => Commands.Options(), Ui.On<Options>(f =>
             {
                 var g = Grid(f);
                 loaded = g.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + ":" + r.Cells[1].Value + ":" + r.Cells[2].Value).ToArray();
@@ -204,7 +197,7 @@ namespace HyDrawVault.Tests
             Login();
             bool open = false;
             string[] rows = null;
-            var msgs = Ui.Run(() => Commands.Options(), Later<Options>(f =>
+            var msgs = Ui.Run(() => Commands.Options(), Ui.On<Options>(f =>
             {
                 var g = Grid(f);
                 g.Rows[row].Cells[col].Value = value;
@@ -225,7 +218,7 @@ namespace HyDrawVault.Tests
         public void Options_without_a_connection_save_only_AutoLogin()
         {
             bool locked = false;
-            var msgs = Ui.Run(() => Commands.Options(), Later<Options>(f =>
+            var msgs = Ui.Run(() => Commands.Options(), Ui.On<Options>(f =>
             {
                 locked = !f.CkbEnablRevsnTblCtrl.Enabled && !f.CkbEnablRevsnTblCtrl.Checked;
                 f.CkbAutomaticLogin.Checked = true;

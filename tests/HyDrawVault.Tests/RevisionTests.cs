@@ -17,11 +17,6 @@ namespace HyDrawVault.Tests
     {
         protected const long WorkInProgress = 11, PreRelease = 12, Released = 13;
 
-        protected static T Field<T>(object o, string name) =>
-            (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-
-        protected static string Res(string key) => new VaultLocalization.ResManager().GetString(key);
-
         protected string Local(string rel) => Path.Combine(Working, rel);
 
         protected static FileIteration Latest(Connection conn, string local) =>
@@ -173,13 +168,13 @@ namespace HyDrawVault.Tests
             SetState(conn, local, PreRelease, "review");
             OpenDrawing(local);
             // Message boxes are closed by the harness' timer, so they are shown after its tick.
-            var messages = Ui.Run(() => Commands.ChangeLifecycleState(), Ui.On<ChangeState>(f => f.BeginInvoke((Action)(() =>
+            var messages = Ui.Run(() => Commands.ChangeLifecycleState(), Ui.On<ChangeState>(f =>
             {
                 f.BtnOK.PerformClick(); // nothing selected yet
                 var grid = Field<DataGridView>(f, "dataGridView1");
                 grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[1].Value == "Released").Selected = true;
                 f.BtnOK.PerformClick();
-            }))));
+            }));
 
             Assert.Equal(new[] { Res("PleaseSelectAnyState"), Res("UnableToSubmitJobsToTheJobServerTheJobServerIsDisabled") }, messages);
             var latest = Latest(conn, local);
