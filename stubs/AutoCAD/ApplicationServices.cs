@@ -16,8 +16,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         static Form mainWindow;
 
-        /// <summary>Shown over AutoCAD's main window, which owns the dialog.</summary>
-        public static DialogResult ShowModalDialog(Form formToShow) => formToShow.ShowDialog(mainWindow ?? (mainWindow = new Form { Text = "AutoCAD" }));
+        /// <summary>Shown over AutoCAD's main window (the whole screen), which owns the dialog.</summary>
+        public static DialogResult ShowModalDialog(Form formToShow) => formToShow.ShowDialog(mainWindow ?? (mainWindow = new Form { Text = "AutoCAD", Bounds = Screen.PrimaryScreen.WorkingArea }));
 
         public static DialogResult ShowModalDialog(IWin32Window owner, Form formToShow) => formToShow.ShowDialog(owner);
     }
