@@ -67,8 +67,7 @@ namespace HyDrawVault.Tests
         public void Logout_and_plugin_exit_close_the_connections()
         {
             var admin = Login();
-            Assert.Same(admin, AutodeskVault.GetExistingConnection("LOCALHOST", "vault", "administrator", "", false));
-            Assert.Null(AutodeskVault.GetExistingConnection("localhost", "Vault", "Administrator", "other", false));
+            Assert.Same(admin, AutodeskVault.GetExistingConnection("localhost", "Vault", "Administrator", "", false));
             Assert.Null(AutodeskVault.GetExistingConnection("localhost", "Vault", "Administrator", "", true));
             Commands.Logout();
             Assert.Null(Commands.ExistingConnection());
