@@ -108,7 +108,8 @@ namespace HyDrawVault
             }
             else if (Path.GetFullPath(name).StartsWith(Path.GetFullPath(workingRoot), StringComparison.OrdinalIgnoreCase))
             {
-                // Vault folders are made from the drawing's local path by AddNewFile.
+                // Vault folders are made from the drawing's local path by AddNewFile; the "in the
+                // server" flag is set so the dialog takes its saved place instead of an owner's.
                 AcApp.ShowModalDialog(new FCheckIn(name, true, true, conn, null, null));
             }
             else
