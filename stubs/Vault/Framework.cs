@@ -60,7 +60,6 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections
         public string Server { get; }
         public string Vault => Store.VaultName;
         public string UserName => Store.User;
-        public long UserID => Store.UserId;
         public AuthenticationFlags AuthenticationFlags { get; }
         public WebServiceManager WebServiceManager { get; }
         public FolderManager FolderManager { get; }
@@ -176,12 +175,9 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities
         readonly WsFolder f;
         public Folder(Connection connection, WsFolder folder) { conn = connection; f = folder; }
         public long Id => f.Id;
-        public long ParentId => f.ParId;
         public string FullName => f.FullName;
         public string EntityName => f.Name;
         public bool IsLibraryFolder => f.IsLib;
-        public DateTime CreateDate => f.CreateDate;
-        public string CreateUserName => f.CreateUserName;
         /// <summary>Vault path of the folder; blank for the root.</summary>
         public string FolderPath => f.ParId == 0 ? "" : f.FullName;
         public Folder Parent => f.ParId == 0 ? null : new Folder(conn, conn.Store.FolderById(f.ParId));
