@@ -260,17 +260,17 @@ namespace HyDrawVault_Check_In_Check_Out
                     // As above, the drawing must be closed before check-in. The working path was
                     // captured beforehand.
                     AcApplication.DocumentExtension.CloseAndDiscard(currentdoc);
-                    // A DXF working file is deleted and replaced by tempDXFVaultfile.dxf from the
-                    // same folder when that file exists. The comparison is case-sensitive, so
-                    // ".DXF" does not match.
+                    // A DXF working file is replaced by tempDXFVaultfile.dxf from the same folder
+                    // only when that file exists; otherwise the working file itself is checked
+                    // in. The comparison is case-sensitive, so ".DXF" does not match.
                     if (System.IO.Path.GetExtension(fileworkingpath) == ".dxf")
                     {
                         string ofilename = System.IO.Path.GetFileName(fileworkingpath);
-                        System.IO.File.Delete(fileworkingpath);
                         string tempfilename = System.IO.Path.GetDirectoryName(fileworkingpath) + "\\tempDXFVaultfile.dxf";
                         System.IO.FileInfo fi = new System.IO.FileInfo(tempfilename);
                         if (fi.Exists == true)
                         {
+                            System.IO.File.Delete(fileworkingpath);
                             System.IO.File.Move(tempfilename, fileworkingpath);
                         }
                     }

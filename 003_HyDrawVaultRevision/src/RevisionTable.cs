@@ -864,10 +864,10 @@ namespace HyDrawVault_Revision
 
             for (int col = 0; col < RevTable.Columns.Count; col++)
             {
-                // A saved width is used when the header matches the configured name and an inch
-                // width is set, or whenever a millimetre width is set. The configured columns must
-                // be in the same order as the table columns.
-                if ((RevTable.Cells[1, col].TextString == vaultconfig.ColumnsField[col].Name && vaultconfig.ColumnsField[col].WidthInInches > 0) | vaultconfig.ColumnsField[col].WidthInMm > 0)
+                // A saved width is used when the header matches the configured name and the width
+                // for the drawing's unit is set. The configured columns must be in the same order
+                // as the table columns.
+                if (RevTable.Cells[1, col].TextString == vaultconfig.ColumnsField[col].Name && (drawingunit.DrawingUnit == HyDrawCAD2026_Utility.Settings.EnumUnitType.eFeetInches ? vaultconfig.ColumnsField[col].WidthInInches : vaultconfig.ColumnsField[col].WidthInMm) > 0)
                 {
                     //Setting the width from config while comparing
                     if (drawingunit.DrawingUnit == HyDrawCAD2026_Utility.Settings.EnumUnitType.eFeetInches && vaultconfig.ColumnsField[col].WidthInInches > 0)

@@ -113,9 +113,9 @@ namespace HyDrawVault_Revision
                 return false;
             }
             // Only the version number is compared, so a local copy one version behind the latest
-            // in the open revision is refused.
+            // in the open revision is refused, as is a local copy that matches no vault version.
             FileIteration latestfileiterationincurrentrevision = AutodeskVault.GetlatestFileIterationOfCurrentOpenRevision(m_connection, ofileiteration);
-            if (!(latestfileiterationincurrentrevision.VersionNumber == ofileiteration.VersionNumber))
+            if (latestfileiterationincurrentrevision == null || !(latestfileiterationincurrentrevision.VersionNumber == ofileiteration.VersionNumber))
             {
                 MessageBox.Show(resmanager.GetString("TheLocalCopyIsNotTheSameAsTheLatestVersionInVault"), resmanager.GetString("Revise"));
                 return false;

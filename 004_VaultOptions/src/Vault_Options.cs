@@ -405,15 +405,15 @@ namespace Vault_Options
                 if (propValue.ToLowerInvariant().Equals("revisione") || propValue.ToLowerInvariant().Equals("revision"))
                 {
                     ComboCol_VaultProps.Value = serverrevisiondisplayname;
-                    // ColCBs uses the strings "true" and "false" as its TrueValue and FalseValue,
-                    // so the cell holds strings rather than booleans. SaveRevsnTbl compares
-                    // against "true".
-                    ColCBs.Value = "false";
+                    // The cell is given a boolean, which both Mono and .NET show as ticked or not;
+                    // a click stores a boolean under Mono and the TrueValue/FalseValue strings
+                    // "true"/"false" under .NET, and SaveRevsnTbl reads either.
+                    ColCBs.Value = false;
                 }
                 else
                 {
                     ComboCol_VaultProps.Value = propValue;
-                    ColCBs.Value = isChecked ? "true" : "false";
+                    ColCBs.Value = isChecked;
                 }
             }
             catch (Exception ex)
@@ -1050,7 +1050,7 @@ namespace Vault_Options
                         clm.WidthInInches = config_width_value?.WidthInInches ?? 0;
                     }
 
-                    clm.Checked = (string)r.Cells[3].Value == "true";
+                    clm.Checked = Convert.ToString(r.Cells[3].Value).ToLowerInvariant() == "true";
                     // Order is the row's position after any moves, so the saved order follows the
                     // grid.
                     clm.Order = (Int16)r.Index;//Get the current order insted of recorded order changes
@@ -1372,8 +1372,8 @@ namespace Vault_Options
         }
 
         /// <summary>
-        /// Rows come only from AddColmnInRvsnTbl because AllowUserToAddRows is off. ColCBs stores
-        /// the strings "true" and "false". Numdrp starts at 1 with a default of 8 and stays
+        /// Rows come only from AddColmnInRvsnTbl because AllowUserToAddRows is off. ColCBs holds
+        /// booleans or the strings "true" and "false". Numdrp starts at 1 with a default of 8 and stays
         /// disabled until Limit number of rows is checked.
         /// </summary>
         private void InitializeComponent()

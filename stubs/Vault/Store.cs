@@ -307,6 +307,7 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Services.Filestore
                 if (co == null) db.Cos.Add(co = new CoRec { Master = v.Master });
                 co.User = User; co.Machine = Environment.MachineName; co.Path = target; co.Date = DateTime.Now;
                 Save(db);
+                ReadOnly(target, false); // the local copy of a file checked out here is writable
             }
             if (download)
             {

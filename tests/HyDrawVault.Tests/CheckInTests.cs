@@ -173,21 +173,23 @@ namespace HyDrawVault.Tests
         }
 
         [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void Job5_checked_out_drawing_in_the_vault_gets_a_new_version(bool keep)
+        [InlineData(true, "Plan.dwg")]
+        [InlineData(false, "Plan.dwg")]
+        [InlineData(true, "Part.dxf")] // no temporary DXF beside it: the working file itself goes in
+        public void Job5_checked_out_drawing_in_the_vault_gets_a_new_version(bool keep, string name)
         {
             var conn = Login();
-            var first = AddToVault(conn, "Projects/Plan.dwg", "v1");
+            var first = AddToVault(conn, "Projects/" + name, "v1");
             AutodeskVault.checkoutanddownloadfiles(conn, first);
-            string local = Path.Combine(Working, "Projects", "Plan.dwg");
+            string local = Path.Combine(Working, "Projects", name);
             File.WriteAllText(local, "v2");
             OpenDrawing(local);
 
             var messages = Ui.Run(() => Commands.CheckIn(), DialogResult.OK, CheckInDialog("second", keep));
 
             Assert.Empty(messages);
-            var latest = AutodeskVault.getFileIteration(Path.GetDirectoryName(local), "Plan.dwg", conn);
+            Assert.Equal("v2", File.ReadAllText(local));
+            var latest = AutodeskVault.getFileIteration(Path.GetDirectoryName(local), name, conn);
             Assert.Equal(new[] { 1, 2 }, AutodeskVault.getFileVersion(conn, first.EntityMasterId).Select(v => v.VerNum));
             Assert.Equal("second", latest.Comment);
             Assert.Equal("v2", System.Text.Encoding.UTF8.GetString(Bytes(conn, latest.EntityIterationId)));

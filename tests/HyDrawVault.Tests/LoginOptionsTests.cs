@@ -166,7 +166,7 @@ namespace HyDrawVault.Tests
                 g.Rows[0].Cells[2].Value = "15";
                 f.BtnAddRow.PerformClick();
                 var row = g.Rows[2].Cells;
-                row[0].Value = "DATE"; row[1].Value = "Checked In"; row[2].Value = "30"; row[3].Value = "true";
+                row[0].Value = "DATE"; row[1].Value = "Checked In"; row[2].Value = "30"; row[3].Value = true; // a click, as Mono stores it
                 SelectRow(g, 2);
                 f.BtnMoveUp.PerformClick();   // REV, DATE, DESCRIPTION
                 SelectRow(g, 2);
@@ -179,6 +179,9 @@ namespace HyDrawVault.Tests
             Assert.Equal((true, "Revisions", true, true), (c.AutoLogin, c.Title, c.OmitIntialRow, c.EnableRevisionTblCtrls));
             Assert.Equal(new[] { "REV:Revision:False:0.5:15:0", "DATE:Checked In:True:0:30:1" },
                 c.ColumnsField.Select(m => $"{m.Name}:{m.Property}:{m.Checked}:{m.WidthInInches}:{m.WidthInMm}:{m.Order}"));
+            object ticked = null;
+            Ui.Run(() => Commands.Options(), Ui.On<Options>(f => { ticked = Grid(f).Rows[1].Cells[3].FormattedValue; f.BtnCancel.PerformClick(); }));
+            Assert.Equal(true, ticked); // the saved box reopens ticked
         }
 
         [Theory]

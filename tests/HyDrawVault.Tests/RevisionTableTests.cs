@@ -46,7 +46,7 @@ namespace HyDrawVault.Tests
 
         /// <summary>
         /// A drawing with revision A (work, released, reopened) and revision B (not released), and
-        /// settings with a preset width for REV only; the drawing is open.
+        /// settings with preset widths for REV and, in millimetres only, STATE; the drawing is open.
         /// </summary>
         Document DrawingWithRevisions(bool metric)
         {
@@ -59,7 +59,7 @@ namespace HyDrawVault.Tests
             WriteConfig(c =>
             {
                 c.Title = "REVISIONS";
-                c.ColumnsField = new[] { Column("REV", "Revision", false, 0.5, 12), Column("DESCRIPTION", "Comment", false), Column("STATE", "State", true) };
+                c.ColumnsField = new[] { Column("REV", "Revision", false, 0.5, 12), Column("DESCRIPTION", "Comment", false), Column("STATE", "State", true, mm: 15) };
             });
             var doc = OpenDrawing(local);
             doc.Database.Measurement = metric ? MeasurementValue.Metric : MeasurementValue.English;
@@ -87,8 +87,8 @@ namespace HyDrawVault.Tests
         }
 
         [Theory]
-        [InlineData(true, 12, 27.5, 20)]       // metric: 0.6 * 2.5 per character + 2 * 1.5 + 5
-        [InlineData(false, 0.5, 1.03, 0.83)]   // inch: 0.6 * 0.065 per character + 2 * 0.06 + 0.4
+        [InlineData(true, 12, 27.5, 15)]       // metric: 0.6 * 2.5 per character + 2 * 1.5 + 5
+        [InlineData(false, 0.5, 1.03, 0.83)]   // inch: 0.6 * 0.065 per character + 2 * 0.06 + 0.4; STATE's mm width is not an inch width
         public void Revision_table_is_inserted_in_a_block_at_the_picked_point_and_widths_are_stored(bool metric, double rev, double description, double state)
         {
             var doc = DrawingWithRevisions(metric);
@@ -131,7 +131,7 @@ namespace HyDrawVault.Tests
             Assert.Equal(2, refs.Count);
             Assert.Equal(1, refs[0].GraphicsModifiedCount);
             Assert.Equal(30.0, refs[1].Position.X);
-            Assert.Equal(new[] { 12, 27.5, 20 }, table.Columns.Select(c => c.Width));
+            Assert.Equal(new[] { 12, 27.5, 15 }, table.Columns.Select(c => c.Width));
         }
 
         [Fact]

@@ -70,6 +70,7 @@ namespace HyDrawVault.Tests
         [Theory]
         [InlineData("outside", "FileNotFoundInVault")]
         [InlineData("older", "TheLocalCopyIsNotTheSameAsTheLatestVersionInVault")]
+        [InlineData("edited", "TheLocalCopyIsNotTheSameAsTheLatestVersionInVault")] // matches no version
         [InlineData("locked", "FileIsLockedInTheVault")]
         [InlineData("checkedout", "CannotExecuteTheOperationWhenFileIsInCheckOutState")]
         [InlineData("noscheme", "HasNotBeenAssignedARevisionScheme")]
@@ -97,6 +98,11 @@ namespace HyDrawVault.Tests
                 AutodeskVault.revisefile(conn, Latest(conn, local), 0, "B");
                 File.SetAttributes(local, FileAttributes.Normal);
                 File.WriteAllText(local, "drawing");
+            }
+            if (situation == "edited")
+            {
+                File.SetAttributes(local, FileAttributes.Normal);
+                File.WriteAllText(local, "edited without a check-out");
             }
             if (situation == "locked")
             {
@@ -177,6 +183,7 @@ namespace HyDrawVault.Tests
             }));
 
             Assert.Equal(new[] { Res("PleaseSelectAnyState"), Res("UnableToSubmitJobsToTheJobServerTheJobServerIsDisabled") }, messages);
+            Assert.True(File.Exists(local), "the refusal leaves the local copy");
             var latest = Latest(conn, local);
             Assert.Equal("Pre-Release", latest.LifecycleInfo.StateName);
             Assert.Equal(2, latest.VersionNumber);

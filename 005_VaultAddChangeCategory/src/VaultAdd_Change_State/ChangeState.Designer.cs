@@ -111,26 +111,26 @@ namespace VaultAdd_Change_State
 				string localFilePath = GetLocalFilePath();
 				if (dataGridView1.SelectedRows.Count > 0)
 				{
-					if (System.IO.File.Exists(localFilePath))
-					{
-						try
-						{
-							System.IO.File.SetAttributes(localFilePath, FileAttributes.Normal);
-							System.IO.File.Delete(localFilePath);
-						}
-						catch (Exception)
-						{
-							MessageBox.Show(resmanager.GetString("TheProgramWasUnableToUpdateItWithTheVaultVersionBecauseTheFileIsInUse"), resmanager.GetString("ChangeStateCAP"));
-							Close();
-							return;
-						}
-					}
 					if (CurrentState.Tag.ToString().ToLowerInvariant() == "pre-release" && dataGridView1.SelectedRows[0].Cells[0].Tag.ToString().ToLowerInvariant() == "released")
 					{
 						MessageBox.Show(resmanager.GetString("UnableToSubmitJobsToTheJobServerTheJobServerIsDisabled"), resmanager.GetString("ChangeStateCAP"));
 					}
 					else
 					{
+						if (System.IO.File.Exists(localFilePath))
+						{
+							try
+							{
+								System.IO.File.SetAttributes(localFilePath, FileAttributes.Normal);
+								System.IO.File.Delete(localFilePath);
+							}
+							catch (Exception)
+							{
+								MessageBox.Show(resmanager.GetString("TheProgramWasUnableToUpdateItWithTheVaultVersionBecauseTheFileIsInUse"), resmanager.GetString("ChangeStateCAP"));
+								Close();
+								return;
+							}
+						}
 						VConn.WebServiceManager.DocumentServiceExtensions.UpdateFileLifeCycleStates(new long[1] { alreadycheckedinfileiter.EntityMasterId }, new long[1] { long.Parse(((object)dataGridView1.SelectedRows[0].Tag).ToString().Split('/')[0]) }, txtcomment.Text);
 						FileIteration fileIteration = VaultAPI_Interface.AutodeskVault.getFileIteration(text2, text.Trim(), VConn);
 						VaultAPI_Interface.AutodeskVault.Downloadfiles(VConn, fileIteration);
