@@ -81,6 +81,30 @@ namespace HyDrawVault
             return AutodeskVault.getFileIteration(Path.GetDirectoryName(ActiveDocument.Name), Path.GetFileName(ActiveDocument.Name), conn);
         }
 
+        static readonly VaultLocalization.ResManager resmanager = new VaultLocalization.ResManager();
+
+        /// <summary>
+        /// The active drawing's vault file; null, once the user is told under the command's title,
+        /// when the drawing is not in the vault.
+        /// </summary>
+        static FileIteration VaultedActiveFile(Connection conn, string title)
+        {
+            FileIteration file = ActiveFile(conn);
+            if (file == null) MessageBox.Show(resmanager.GetString("FileNotFoundInVault"), resmanager.GetString(title));
+            return file;
+        }
+
+        /// <summary>
+        /// Whether the file is checked out to this user; if not, the user is told why under the
+        /// command's title.
+        /// </summary>
+        static bool CheckedOutHere(FileIteration file, string title)
+        {
+            string refusal = file.IsLocked ? "FileIsLockedInTheVault" : !file.IsCheckedOut ? "FileNotCheckedOut" : null;
+            if (refusal != null) MessageBox.Show(resmanager.GetString(refusal), resmanager.GetString(title));
+            return refusal == null;
+        }
+
         [CommandMethod("VAULTLOGIN")]
         public void Login()
         {
@@ -90,8 +114,9 @@ namespace HyDrawVault
         [CommandMethod("VAULTLOGOUT")]
         public void Logout()
         {
-            Connection conn = ExistingConnection();
-            if (conn != null) AutodeskVault.Logout(conn);
+            // Each login opens a connection of its own; all that match the saved choices end.
+            for (Connection conn = ExistingConnection(); conn != null; conn = ExistingConnection())
+                AutodeskVault.Logout(conn);
         }
 
         [CommandMethod("VAULTCHECKIN")]
@@ -104,9 +129,10 @@ namespace HyDrawVault
             string workingRoot = conn.WorkingFoldersManager.GetAllWorkingFolders(true)["$"].FullPath;
             if (file != null)
             {
+                if (!CheckedOutHere(file, "CheckIn")) return;
                 AcApp.ShowModalDialog(new FCheckIn(name, true, false, conn, null, file));
             }
-            else if (Path.GetFullPath(name).StartsWith(Path.GetFullPath(workingRoot), StringComparison.OrdinalIgnoreCase))
+            else if (Path.GetFullPath(name).StartsWith(Path.GetFullPath(workingRoot).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
             {
                 // Vault folders are made from the drawing's local path by AddNewFile; the "in the
                 // server" flag is set so the dialog takes its saved place instead of an owner's.
@@ -139,7 +165,9 @@ namespace HyDrawVault
         {
             Connection conn = GetConnection();
             if (conn == null) return;
-            AcApp.ShowModalDialog(new ChangeState(conn, ActiveFile(conn)));
+            FileIteration file = VaultedActiveFile(conn, "ChangeStateCAP");
+            if (file == null) return;
+            AcApp.ShowModalDialog(new ChangeState(conn, file));
         }
 
         [CommandMethod("VAULTOPTIONS")]
@@ -155,7 +183,9 @@ namespace HyDrawVault
             if (conn == null) return;
             RevisionTable table = new RevisionTable();
             if (!table.CheckCreateRevisionTable()) return;
-            var files = table.GetAllFilesForRevisionTable(conn, ActiveFile(conn));
+            FileIteration file = VaultedActiveFile(conn, "RevisionTable");
+            if (file == null) return;
+            var files = table.GetAllFilesForRevisionTable(conn, file);
             files = table.FilterFileFromContentTab(conn, table.FilterFileFromFilterTab(files));
             table.CreateTable(table.GetRevisionDataTable(conn, files));
         }
@@ -165,7 +195,8 @@ namespace HyDrawVault
         {
             Connection conn = GetConnection();
             if (conn == null) return;
-            FileIteration file = ActiveFile(conn);
+            FileIteration file = VaultedActiveFile(conn, "UndoCheckOut");
+            if (file == null || !CheckedOutHere(file, "UndoCheckOut")) return;
             var undone = AutodeskVault.UndoCheckOut(conn, file, true);
             // The local copy is replaced by the vault's.
             string local = ActiveDocument.Name;

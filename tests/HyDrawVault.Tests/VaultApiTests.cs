@@ -1,15 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using FileClassification = Autodesk.Connectivity.WebServices.FileClassification;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
+using HyDrawVault_Check_In_Check_Out;
 using VaultAPI_Interface;
 using Xunit;
+using AcApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace HyDrawVault.Tests
 {
-    /// <summary>Jobs 13 (undo check-out), 14 (log out, exit) and 15 (the other AutodeskVault calls).</summary>
+    /// <summary>Jobs 13 (undo check-out), 14 (log out, exit) and 15 (the other AutodeskVault calls), and the commands' refusals.</summary>
     public class VaultApiTests : VaultTest
     {
         static readonly DateTime T0 = new DateTime(2021, 1, 1), T1 = new DateTime(2022, 1, 1), T2 = new DateTime(2023, 1, 1);
@@ -64,11 +67,47 @@ namespace HyDrawVault.Tests
         }
 
         [Fact]
+        public void Commands_refuse_a_drawing_not_in_the_vault_or_not_checked_out_here_and_leave_it_open()
+        {
+            var conn = Login();
+            string vaulted = Path.Combine(Working, "P", "v.dwg"), locked = Path.Combine(Working, "P", "l.dwg");
+            string outside = Path.Combine(Root, "x.dwg"), besideWorking = Path.Combine(Root, "Working-old", "z.dwg");
+            AddToVault(conn, "P/v.dwg");
+            AddToVault(conn, "P/l.dwg");
+            AutodeskVault.checkoutfiles(AutodeskVault.LogIn("localhost", "Vault", "designer", "design", false).Connection, Latest(conn, locked));
+            string Store() => string.Join("|", Directory.GetFiles(Path.Combine(Root, "vault"), "*", SearchOption.AllDirectories).OrderBy(f => f)
+                .Select(f => f + "=" + Convert.ToBase64String(File.ReadAllBytes(f))));
+            string before = Store();
+            var messages = new List<string>();
+            void Run(string drawing, Action command, params Ui.Step[] steps)
+            {
+                var doc = OpenDrawing(drawing);
+                messages.AddRange(Ui.Run(command, steps));
+                Assert.Same(doc, AcApp.DocumentManager.MdiActiveDocument);
+                Assert.True(File.Exists(drawing));
+            }
+
+            Run(vaulted, Commands.CheckIn);
+            Run(locked, Commands.CheckIn);
+            Run(besideWorking, Commands.CheckIn, Ui.On<FAddNewFolder>(f => Click(f, "BtnCancel"))); // a new drawing: the folder picker
+            Run(outside, Commands.ChangeLifecycleState);
+            Run(outside, Commands.InsertRevisionTable);
+            Run(outside, Commands.UndoCheckOut);
+            Run(vaulted, Commands.UndoCheckOut);
+            Run(locked, Commands.UndoCheckOut);
+
+            Assert.Equal(new[] { "FileNotCheckedOut", "FileIsLockedInTheVault", "FileNotFoundInVault", "FileNotFoundInVault", "FileNotFoundInVault",
+                "FileNotCheckedOut", "FileIsLockedInTheVault" }.Select(Res), messages);
+            Assert.Equal(before, Store());
+        }
+
+        [Fact]
         public void Logout_and_plugin_exit_close_the_connections()
         {
             var admin = Login();
             Assert.Same(admin, AutodeskVault.GetExistingConnection("localhost", "Vault", "Administrator", "", false));
             Assert.Null(AutodeskVault.GetExistingConnection("localhost", "Vault", "Administrator", "", true));
+            Login(); // the same choices again: a second connection
             Commands.Logout();
             Assert.Null(Commands.ExistingConnection());
 
