@@ -262,6 +262,12 @@ namespace Vault_Options
             // active when it was saved.
             setcomboboxvalues();
 
+            // GetConfig has already told the user why there is no config, so the dialog closes.
+            if (config == null)
+            {
+                this.Close();
+                return;
+            }
             LoadConfig();
             // The DPI-scaled size applies only until a saved size replaces it below.
             this.Size = new Size((int)ChangeDimValueAccordingToDPI(Convert.ToDouble(this.Width), this), (int)ChangeDimValueAccordingToDPI(Convert.ToDouble(this.Height), this));
@@ -509,7 +515,8 @@ namespace Vault_Options
 
                         }
                         BtnAddRow.Enabled = true;
-                        ((ctrl as DataGridView).Rows[0]).Selected = true;
+                        if ((ctrl as DataGridView).Rows.Count > 0)
+                            ((ctrl as DataGridView).Rows[0]).Selected = true;
                     }
                 }
             }
@@ -631,7 +638,7 @@ namespace Vault_Options
 
         private void DGVRevTbl_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (!FormLoaded)
+            if (!FormLoaded || DGVRevTbl.SelectedCells.Count == 0)
                 return;
             // This enters edit mode on a single click.
             DGVRevTbl.BeginEdit(true);
@@ -1023,10 +1030,10 @@ namespace Vault_Options
                     clm.Name = (string)r.Cells[0].Value;
                     clm.Property = (string)r.Cells[1].Value;
                     double width_value;
-                    // This parse uses the invariant culture with thousands separators allowed.
-                    // "12.5" reads as 12.5 and "1,250" as 1250. Text that does not parse leaves
-                    // the width at 0.
-                    double.TryParse(r.Cells[2].Value?.ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out width_value);
+                    // This parse uses the current culture, as the grid shows the width and as OK's
+                    // check reads it: "12.5" reads as 12.5 in English and "12,5" in German. Text
+                    // that does not parse leaves the width at 0.
+                    double.TryParse(r.Cells[2].Value?.ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out width_value);
 
                     //Now load document specific settings
                     Settings acSet = CUtility.ReadData(acDoc);
@@ -1059,9 +1066,10 @@ namespace Vault_Options
                 }
                 config.ColumnsField = columnField;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                MessageBox.Show(ex.Message, resmanager.GetString("VaultOptions"));
+                // OK shows the message, and neither writes the file nor closes.
+                throw;
             }
         }
 

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -215,6 +217,37 @@ namespace HyDrawVault.Tests
             Assert.False(File.Exists(new utility().ConfigFile), "nothing saved");
             if (button == "add") Assert.Equal(2, rows.Length);                           // no row added
             if (button == "edit") Assert.Equal(new[] { "REV", "DESCRIPTION" }, rows);   // header restored
+        }
+
+        [Fact]
+        public void Options_read_and_save_widths_in_the_user_culture()
+        {
+            Login();
+            OpenDrawing(Path.Combine(Working, "i.dwg")).Database.Measurement = MeasurementValue.English;
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE"); // a comma before the decimals
+            try { Assert.Empty(Ui.Run(() => Commands.Options(), Ui.On<Options>(f => { Grid(f).Rows[1].Cells[2].Value = "0,75"; Ok(f); }))); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+            Assert.Equal(new[] { 0.5, 0.75 }, ReadConfig().ColumnsField.Select(c => c.WidthInInches)); // REV's loaded 0.5 stays
+        }
+
+        [Theory]
+        [InlineData("<ColumnsField />", 0)] // no columns: an empty grid
+        [InlineData("<ColumnsField>", 1)]   // unreadable: the reason, then the dialog closes
+        public void Options_open_on_a_config_without_columns_or_that_cannot_be_read(string columns, int messages)
+        {
+            Login();
+            WriteConfig(false);
+            string file = new utility().ConfigFile;
+            File.WriteAllText(file, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(file), "<ColumnsField>.*</ColumnsField>", columns, System.Text.RegularExpressions.RegexOptions.Singleline));
+            var msgs = Ui.Run(() => Commands.Options(), messages > 0 ? new Ui.Step[0] : new[] { Ui.On<Options>(f =>
+            {
+                f.CkbEnablRevsnTblCtrl.Checked = false;
+                f.CkbEnablRevsnTblCtrl.Checked = true;
+                Call(f, "DGVRevTbl_CellClick", Grid(f), new DataGridViewCellEventArgs(0, -1)); // a click on a column header
+                f.BtnCancel.PerformClick();
+            }) });
+            Assert.Equal(messages, msgs.Count);
         }
 
         [Fact]
