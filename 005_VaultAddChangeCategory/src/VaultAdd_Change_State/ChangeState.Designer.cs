@@ -117,6 +117,8 @@ namespace VaultAdd_Change_State
 					}
 					else
 					{
+						// The local copy is replaced only once the vault has changed the state.
+						VConn.WebServiceManager.DocumentServiceExtensions.UpdateFileLifeCycleStates(new long[1] { alreadycheckedinfileiter.EntityMasterId }, new long[1] { long.Parse(((object)dataGridView1.SelectedRows[0].Tag).ToString().Split('/')[0]) }, txtcomment.Text);
 						if (System.IO.File.Exists(localFilePath))
 						{
 							try
@@ -131,7 +133,6 @@ namespace VaultAdd_Change_State
 								return;
 							}
 						}
-						VConn.WebServiceManager.DocumentServiceExtensions.UpdateFileLifeCycleStates(new long[1] { alreadycheckedinfileiter.EntityMasterId }, new long[1] { long.Parse(((object)dataGridView1.SelectedRows[0].Tag).ToString().Split('/')[0]) }, txtcomment.Text);
 						FileIteration fileIteration = VaultAPI_Interface.AutodeskVault.getFileIteration(text2, text.Trim(), VConn);
 						VaultAPI_Interface.AutodeskVault.Downloadfiles(VConn, fileIteration);
 					}
@@ -147,6 +148,10 @@ namespace VaultAdd_Change_State
 				if (ex.ErrorCode == 1092)
 				{
 					MessageBox.Show(resmanager.GetString("SomePropertiesDonotMatchPreDefinedCriteriaOfTransitionFromWorkInProgressToReleasedSpecifiedPropertyOnYourFileIsNotInSyncWithTheSamePropertyInVault"), resmanager.GetString("ChangeStateCAP"));
+				}
+				else
+				{
+					MessageBox.Show(ex.Message, resmanager.GetString("ChangeStateCAP"));
 				}
 			}
 		}
