@@ -191,9 +191,9 @@ namespace VaultAPI_Interface
             Autodesk.Connectivity.WebServices.File checkinfile = (Autodesk.Connectivity.WebServices.File)ofileiteration;
             Folder actualLocationOnserver = conn.WebServiceManager.DocumentService.GetFolderById(ofileiteration.FolderId);
             // Looks the iteration up again by its working folder and name before check-in. The
-            // passed file associations are not used; an empty array is always sent.
+            // passed file associations are sent; without them an empty array is sent.
             var updatedFileiteration = getFileIteration(GetLocalWorkingFolder(conn, actualLocationOnserver.FullName), ofileiteration.EntityName, conn);
-            return (Autodesk.Connectivity.WebServices.File)conn.FileManager.CheckinFile(updatedFileiteration, comment, keepcheckout, new FileAssocParam[0], obom, true, null, ofileclassification, false, null);
+            return (Autodesk.Connectivity.WebServices.File)conn.FileManager.CheckinFile(updatedFileiteration, comment, keepcheckout, fileassoc ?? new FileAssocParam[0], obom, true, null, ofileclassification, false, null);
         }
 
         public static FileIteration getFileIteration(string localpath, string nameOfFile, Connection connection)
@@ -332,8 +332,11 @@ namespace VaultAPI_Interface
                 m_conn.FileManager.AcquireFiles(acquireFilesSettings);
                 acquireFilesSettings = null;
             }
-            catch (Exception ex)
-            { }
+            catch (Exception)
+            {
+                // The caller learns that the file was not acquired.
+                throw;
+            }
         }
 
         public static void checkoutanddownloadfiles(Connection m_conn, FileIteration fileIters, string comment = "")
@@ -348,8 +351,11 @@ namespace VaultAPI_Interface
                 m_conn.FileManager.AcquireFiles(acquireFilesSettings);
                 acquireFilesSettings = null;
             }
-            catch (Exception ex)
-            { }
+            catch (Exception)
+            {
+                // The caller learns that the file was not acquired.
+                throw;
+            }
         }
 
         public static void Downloadfiles(Connection m_conn, FileIteration fileIters)
@@ -363,23 +369,24 @@ namespace VaultAPI_Interface
                 m_conn.FileManager.AcquireFiles(acquireFilesSettings);
                 acquireFilesSettings = null;
             }
-            catch (Exception ex)
-            { }
+            catch (Exception)
+            {
+                // The caller learns that the file was not acquired.
+                throw;
+            }
         }
 
         public static Autodesk.Connectivity.WebServices.File UndoCheckOut(Connection m_conn, FileIteration ofileiter, bool overwritefile)
         {
             Autodesk.Connectivity.WebServices.File file = (Autodesk.Connectivity.WebServices.File)ofileiter;
             ByteArray byteArray;
-            // When overwriting, a download ticket for the current version is fetched. The undo
-            // call's out parameter then replaces that value, so what is fetched here is not passed
-            // in.
+            Autodesk.Connectivity.WebServices.File undone = m_conn.WebServiceManager.DocumentService.UndoCheckoutFile(file.MasterId, out byteArray);
+            // When overwriting, the local copy is replaced by the vault's current version.
             if (overwritefile)
             {
-                ByteArray[] downloadtickets = m_conn.WebServiceManager.DocumentService.GetDownloadTicketsByFileIds(new long[] { file.Id });
-                byteArray = downloadtickets[0];
+                Downloadfiles(m_conn, new FileIteration(m_conn, undone));
             }
-            return m_conn.WebServiceManager.DocumentService.UndoCheckoutFile(file.MasterId, out byteArray);
+            return undone;
         }
 
         public static int getFileVersionCount(Connection connection, long FileMasterID)

@@ -197,15 +197,8 @@ namespace HyDrawVault
             if (conn == null) return;
             FileIteration file = VaultedActiveFile(conn, "UndoCheckOut");
             if (file == null || !CheckedOutHere(file, "UndoCheckOut")) return;
-            var undone = AutodeskVault.UndoCheckOut(conn, file, true);
             // The local copy is replaced by the vault's.
-            string local = ActiveDocument.Name;
-            if (File.Exists(local))
-            {
-                File.SetAttributes(local, FileAttributes.Normal);
-                File.Delete(local);
-            }
-            AutodeskVault.Downloadfiles(conn, new FileIteration(conn, undone));
+            AutodeskVault.UndoCheckOut(conn, file, true);
         }
     }
 }

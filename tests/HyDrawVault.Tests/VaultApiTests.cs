@@ -102,6 +102,16 @@ namespace HyDrawVault.Tests
         }
 
         [Fact]
+        public void Check_out_calls_report_a_file_that_another_user_has_checked_out()
+        {
+            var conn = Login();
+            var file = AddToVault(conn, "P/o.dwg");
+            AutodeskVault.checkoutfiles(AutodeskVault.LogIn("localhost", "Vault", "designer", "design", false).Connection, file);
+            Assert.Throws<Autodesk.Connectivity.WebServices.VaultServiceErrorException>(() => AutodeskVault.checkoutfiles(conn, file));
+            Assert.Throws<Autodesk.Connectivity.WebServices.VaultServiceErrorException>(() => AutodeskVault.checkoutanddownloadfiles(conn, file));
+        }
+
+        [Fact]
         public void Logout_and_plugin_exit_close_the_connections()
         {
             var admin = Login();
