@@ -155,6 +155,7 @@ namespace HyDrawVault_Check_In_Check_Out
             FCreateFolder fcreatefolder;
             fcreatefolder = new FCreateFolder(treeViewNewFolder.SelectedNode, m_connection);
             fcreatefolder.ShowDialog(this);
+            fcreatefolder.Dispose();
 
         }
 
@@ -212,6 +213,7 @@ namespace HyDrawVault_Check_In_Check_Out
 
                     var solidBrush = new SolidBrush(Color.LightSkyBlue);
                     e.Graphics.FillRectangle(solidBrush, treenodebounds);
+                    solidBrush.Dispose();
 
                     treenodebounds.X -= ChangeDimValueAccordingToDPI(21, this);
                 }
@@ -246,6 +248,7 @@ namespace HyDrawVault_Check_In_Check_Out
                         Graphics g = Graphics.FromImage(imgexpandcollapse);
                         IntPtr iptr = g.GetHdc();
                         g.ReleaseHdc();
+                        g.Dispose();
                         e.Graphics.DrawImage(imgexpandcollapse, pointImage);
 
                         Point pointProjectImage = new Point(treenodebounds.Location.X + ChangeDimValueAccordingToDPI(3, this), treenodebounds.Location.Y + ChangeDimValueAccordingToDPI(0, this));
@@ -266,6 +269,7 @@ namespace HyDrawVault_Check_In_Check_Out
                         Graphics g1 = Graphics.FromImage(imgProject);
                         IntPtr iptr1 = g1.GetHdc();
                         g1.ReleaseHdc();
+                        g1.Dispose();
                         e.Graphics.DrawImage(imgProject, pointProjectImage);
 
                         Font nodeFont = e.Node.NodeFont;
@@ -328,6 +332,7 @@ namespace HyDrawVault_Check_In_Check_Out
                     Graphics currentGraphics = CurrentForm.CreateGraphics();
                     double ScaleValue = ((double)currentGraphics.DpiX / 96);
                     int ActualValue = Convert.ToInt32(Value * (ScaleValue));
+                    currentGraphics.Dispose();
                     return ActualValue;
                 }
                 else

@@ -307,8 +307,9 @@ namespace HyDrawVault_Check_In_Check_Out
                 // already being present.
                 System.Windows.Forms.MessageBox.Show(resmanager.GetString("FileAlreadyPresentAt") + " " + ofile.ToString(), this.Text);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show(ex.Message, this.Text);
             }
             // This runs after success and after a caught failure alike.
             closeform();

@@ -142,6 +142,18 @@ namespace HyDrawVault.Tests
         }
 
         [Fact]
+        public void Check_in_tells_why_a_new_drawing_could_not_be_added()
+        {
+            var conn = Login();
+            File.Delete(Outside()); // removed from disk while open
+
+            var messages = Ui.Run(() => Commands.CheckIn(), DialogResult.OK, Picker("$/"), CheckInDialog());
+
+            Assert.Single(messages);
+            Assert.Null(AutodeskVault.getFileIteration(Local(conn, "$"), "Plan.dwg", conn));
+        }
+
+        [Fact]
         public void Job4_new_folder_from_the_picker_refuses_empty_and_duplicate_names_and_receives_the_check_in()
         {
             var conn = Login();
