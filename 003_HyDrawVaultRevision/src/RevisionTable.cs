@@ -44,7 +44,7 @@ namespace HyDrawVault_Revision
         public bool CheckCreateRevisionTable()
         {
             HyDrawVault_utility.utility.VaultConfig oconfig = GetConfig();
-            bool rev = oconfig.EnableRevisionTblCtrls;
+            bool rev = oconfig != null && oconfig.EnableRevisionTblCtrls;
             oconfig = null;
             return rev;
         }
@@ -579,9 +579,10 @@ namespace HyDrawVault_Revision
             if (ppr.Status == PromptStatus.OK)
             {
                 // The table is built at the origin inside a block definition, and the picked point
-                // places the block reference. All later edits happen in this transaction.
-                Transaction tr = db.TransactionManager.StartTransaction();
-                DocumentLock doclock = (doc.LockDocument(DocumentLockMode.ProtectedAutoWrite, null, null, false));
+                // places the block reference. All later edits happen in this transaction, which
+                // ends, and then the lock, when this block is left.
+                using DocumentLock doclock = (doc.LockDocument(DocumentLockMode.ProtectedAutoWrite, null, null, false));
+                using Transaction tr = db.TransactionManager.StartTransaction();
                 DBDictionary dictTS = (DBDictionary)tr.GetObject(doc.Database.TableStyleDictionaryId, OpenMode.ForRead);
                 ObjectId tsId;
                 TableStyle tb = new TableStyle();
@@ -782,6 +783,7 @@ namespace HyDrawVault_Revision
             {
                 titlerowHeight = 0.2067;//5.25 mm
                 settingRowHeight = 0.2933;//7.45 mm
+                textHeight = 0.065;
             }
             List<string> list = new List<string>();
 
@@ -803,7 +805,7 @@ namespace HyDrawVault_Revision
                 {                   
                     RevTable.Columns[col].Width = colWidth;
                     RevTable.Cells[headerrow, col].TextString = dtRevTable.Columns[col].ColumnName;
-                    RevTable.Cells[headerrow, col].TextHeight = 2.5;
+                    RevTable.Cells[headerrow, col].TextHeight = textHeight;
                     RevTable.Cells[headerrow, col].Style = "_HEADER";
                 }
                 else
@@ -811,7 +813,7 @@ namespace HyDrawVault_Revision
                     RevTable.InsertColumns(col, colWidth, 1);
                     headerrow =1;
                     RevTable.Cells[headerrow, col].TextString = dtRevTable.Columns[col].ColumnName;
-                    RevTable.Cells[headerrow, col].TextHeight = 2.5;
+                    RevTable.Cells[headerrow, col].TextHeight = textHeight;
                     RevTable.Cells[headerrow, col].Style = "_HEADER";
                 }
                 oview.Columns.Add(dtRevTable.Columns[col].ColumnName, dtRevTable.Columns[col].ColumnName);
@@ -821,7 +823,8 @@ namespace HyDrawVault_Revision
 
             //Insert values from dtRevTable
             int rowIndex = 2;
-            oview.Rows.Add(dtRevTable.Rows.Count);
+            if (dtRevTable.Rows.Count > 0)
+                oview.Rows.Add(dtRevTable.Rows.Count);
             for (int row = 0; row <= dtRevTable.Rows.Count - 1; row++)
             {
                 RevTable.InsertRows(rowIndex, settingRowHeight ,1); 
@@ -878,7 +881,11 @@ namespace HyDrawVault_Revision
                 else
                 {
                     //Update if the name of the column is longer than the default row
-                    if (RevTable.Cells[1, col].TextString.Length >= list[col].Length)
+                    if (list.Count <= col)
+                    {
+                        list.Add(RevTable.Cells[1, col].TextString);
+                    }
+                    else if (RevTable.Cells[1, col].TextString.Length >= list[col].Length)
                     {
                         list[col] = RevTable.Cells[1, col].TextString;
                     }

@@ -110,6 +110,7 @@ namespace HyDrawVault.Tests
             Assert.Equal(new[] { "A", "Approved A", "Released" }, cells[2]);
             Assert.Equal(new[] { "B", "Design change", "" }, cells[3]);
             Assert.Equal(4, cells.Length);
+            Assert.Equal(metric ? 2.5 : 0.065, table.Cells[1, 0].TextHeight);
             var widths = table.Columns.Select(c => c.Width).ToArray();
             Assert.Equal(new[] { rev, description, state }, widths.Select(w => Math.Round(w, 2)));
             var saved = ReadConfig().ColumnsField.Select(c => metric ? c.WidthInMm : c.WidthInInches).ToArray();
@@ -134,13 +135,32 @@ namespace HyDrawVault.Tests
             Assert.Equal(new[] { 12, 27.5, 15 }, table.Columns.Select(c => c.Width));
         }
 
-        [Fact]
-        public void No_table_when_revision_table_controls_are_off()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)] // the reason is shown
+        public void No_table_when_revision_table_controls_are_off_or_the_settings_cannot_be_read(bool unreadable)
         {
             var doc = DrawingWithRevisions(true);
             WriteConfig(c => c.EnableRevisionTblCtrls = false);
-            Assert.Empty(InsertTable("10,20"));
+            if (unreadable) System.IO.File.WriteAllText(new utility().ConfigFile, "<VaultConfig>");
+            Assert.Equal(unreadable ? 1 : 0, InsertTable("10,20").Count);
             Assert.Empty(Content(doc).refs);
+        }
+
+        [Fact]
+        public void A_table_without_revision_rows_takes_its_widths_from_the_headers()
+        {
+            var conn = Login();
+            AddToVault(conn, "RT/d.dwg");
+            WriteConfig(c => { c.OmitIntialRow = true; c.ColumnsField = new[] { Column("REV", "Revision", false) }; }); // A, the only revision, is the initial one
+            var doc = OpenDrawing(Local("RT/d.dwg"));
+            doc.Database.Measurement = MeasurementValue.Metric;
+
+            Assert.Empty(InsertTable("10,20"));
+
+            var table = Content(doc).table;
+            Assert.Equal(2, table.Rows.Count); // title and header
+            Assert.Equal(12.5, table.Columns[0].Width); // 3 characters: 0.6 * 2.5 * 3 + 2 * 1.5 + 5
         }
 
         [Theory]
