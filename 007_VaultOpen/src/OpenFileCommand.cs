@@ -31,7 +31,7 @@ namespace VaultOpen
             {
                 // A local copy of a file checked out here may hold unsaved work, so it is opened
                 // editable as is instead of being replaced from the vault. If opening fails, the
-                // code falls through and the copy is deleted and downloaded again.
+                // error goes to the caller and the copy is kept.
                 if (File.Exists(localPath))
                 {
                     try
@@ -47,7 +47,7 @@ namespace VaultOpen
 
                         return;
                     }
-                    catch { }
+                    catch { throw; }
                 }
             }
             // Check if the file already exists and if so delete it.
@@ -224,8 +224,8 @@ namespace VaultOpen
 		/// </summary>
 		static List<String> m_downloadedFiles = new List<string>();
 		/// <summary>
-		/// Deletes every downloaded copy on exit; failures such as files still open or read-only
-		/// are ignored so one bad file does not stop the rest.
+		/// Deletes every downloaded copy on exit, read-only ones too; failures such as files still
+		/// open are ignored so one bad file does not stop the rest.
 		/// </summary>
 		public static void OnExit()
 		{
@@ -233,6 +233,7 @@ namespace VaultOpen
 			{
 				try
 				{
+					System.IO.File.SetAttributes(file, FileAttributes.Normal);
 					System.IO.File.Delete(file);
 				}
 				catch (Exception)

@@ -98,7 +98,7 @@ namespace VaultOpen
             this.fileType_comboBox.Items.Add(filterDws);
             SelectEntitySettings.EntityRegularExpressionFilter filterDxf = new SelectEntitySettings.EntityRegularExpressionFilter("DXF (*.dxf)", @".+dxf", "FILE", SelectEntitySettings.EntityFilter.MultiSelectFlag.NotAllowed);
             this.fileType_comboBox.Items.Add(filterDxf);
-            SelectEntitySettings.EntityRegularExpressionFilter filterDwt = new SelectEntitySettings.EntityRegularExpressionFilter(resmanager.GetString("DrawingTemplate)") + " (*.dwt)", @".+dwt", "FILE", SelectEntitySettings.EntityFilter.MultiSelectFlag.NotAllowed);
+            SelectEntitySettings.EntityRegularExpressionFilter filterDwt = new SelectEntitySettings.EntityRegularExpressionFilter(resmanager.GetString("DrawingTemplate") + " (*.dwt)", @".+dwt", "FILE", SelectEntitySettings.EntityFilter.MultiSelectFlag.NotAllowed);
             this.fileType_comboBox.Items.Add(filterDwt);
             // The SelectedIndexChanged handler is wired in InitializeComponent, so this assignment
             // already runs it once before any data source exists.
@@ -399,6 +399,7 @@ namespace VaultOpen
                     Graphics graphics = CurrentForm.CreateGraphics();
 
                     double DPI = graphics.DpiX / 96d;
+                    graphics.Dispose();
 
                     return Convert.ToInt32(Value * DPI);
                 }
@@ -429,6 +430,7 @@ namespace VaultOpen
                     var add = rect.Left;
                     SolidBrush br = new SolidBrush(Color.LightSkyBlue);
                     e.Graphics.FillRectangle(br, rect);
+                    br.Dispose();
                     rect.X -= ChangeDimValueAccordingToDPI(35, this);
                 }
                 bool boolFavVal = false;
@@ -462,6 +464,7 @@ namespace VaultOpen
                         var hdc = g.GetHdc();
 
                         g.ReleaseHdc();
+                        g.Dispose();
                         e.Graphics.DrawImage(image, point);
                         Point point2 = new Point(rect.Location.X + ChangeDimValueAccordingToDPI(17, this), rect.Location.Y + ChangeDimValueAccordingToDPI(2, this));
 
@@ -481,6 +484,7 @@ namespace VaultOpen
                         hdc = g.GetHdc();
 
                         g.ReleaseHdc();
+                        g.Dispose();
                         e.Graphics.DrawImage(image1, point2);
                         Font font = e.Node.NodeFont;
                         if (font == null) font = TreeFolder.Font;
@@ -829,8 +833,8 @@ namespace VaultOpen
                 {
                     // The active document after Execute is treated as the opened file. Its name,
                     // the tree node Name and the filter index are saved only when a file was
-                    // selected and nothing threw. Any exception is swallowed, and the callers
-                    // close the dialog regardless.
+                    // selected and nothing threw. Any exception is shown, and the callers close
+                    // the dialog regardless.
                     OpenFileCommand.Execute(selectedFileIteration,m_conn, revisionsDropdownControl1.GetSelectedRevisionLabel(), revisionsDropdownControl1.IsLatestSelected());
                     var acadDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
                     VaultOpen.Properties.Settings.Default.SelectedFile = acadDoc.Name.ToString();
@@ -841,6 +845,7 @@ namespace VaultOpen
             }
             catch (Exception e)
             {
+                MessageBox.Show(e.Message, this.Text);
             }
 
 
@@ -949,7 +954,7 @@ namespace VaultOpen
                 vaultenEntitiesFolder = folders[ents.Id];
                 IEnumerable<IEntity> allchilds = m_conn.EntityOperations.GetBrowseChildren(vaultenEntitiesFolder, false);
                 List<IEntity> entitylist = new List<IEntity>();
-                List<IEntity> children = new List<IEntity>((int)vaultenEntitiesFolder.Id);
+                List<IEntity> children = new List<IEntity>(allchilds);
                 if (children.Count == 0)
                 {
                     vaultBrowserControl1.OptionsBehavior.LoadingMessage = resmanager.GetString("ThereAreNoItemsToShowInThisView");
