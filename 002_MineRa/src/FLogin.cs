@@ -106,6 +106,7 @@ namespace MineRa
 				{
 					Graphics graphics = CurrentForm.CreateGraphics();
 					double num = ((double)graphics.DpiX / 96.0);
+					graphics.Dispose();
 					return Convert.ToInt32((double)Value * num);
 				}
 				return Value;
@@ -220,7 +221,7 @@ namespace MineRa
 			string text3 = CmbVault.Text.Trim();
 			List<string> serverlist = outility.ServerName.Split('^').ToList();
 			List<string> versionlist = outility.VaultVersion.Split('^').ToList();
-			if (ValidateData(text, text2, text3) && checkConnection(text2, text3, txtUserName.Text.Trim(), txtPassword.Text.Trim(), iswindowsaccount))
+			if (ValidateData(text, text2, text3) && checkConnection(text2, text3, txtUserName.Text.Trim(), txtPassword.Text, iswindowsaccount))
 			{
 				if (outility.ServerName.Trim().Equals(string.Empty))
 				{
@@ -298,7 +299,7 @@ namespace MineRa
 				if (!CmbAuthentication.Text.Trim().ToLowerInvariant().Equals(resmanager.GetString("WindowsAcoount").ToLowerInvariant()))
 				{
 					outility.UserName = txtUserName.Text.Trim();
-					outility.Password = txtPassword.Text.Trim();
+					outility.Password = txtPassword.Text;
 					outility.WindowsAuthentication = false;
 				}
 				outility.SaveConfigFile("");
@@ -359,8 +360,10 @@ namespace MineRa
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				Cursor.Current = Cursors.Default;
+				MessageBox.Show(ex.Message, Text);
 			}
 			return false;
 		}
