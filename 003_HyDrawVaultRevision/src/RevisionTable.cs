@@ -881,11 +881,9 @@ namespace HyDrawVault_Revision
                 else
                 {
                     //Update if the name of the column is longer than the default row
-                    if (list.Count <= col)
-                    {
-                        list.Add(RevTable.Cells[1, col].TextString);
-                    }
-                    else if (RevTable.Cells[1, col].TextString.Length >= list[col].Length)
+                    // Without data rows the list is empty, so the header alone gives the width.
+                    while (list.Count <= col) list.Add(string.Empty);
+                    if (RevTable.Cells[1, col].TextString.Length >= list[col].Length)
                     {
                         list[col] = RevTable.Cells[1, col].TextString;
                     }

@@ -152,7 +152,7 @@ namespace HyDrawVault.Tests
         {
             var conn = Login();
             AddToVault(conn, "RT/d.dwg");
-            WriteConfig(c => { c.OmitIntialRow = true; c.ColumnsField = new[] { Column("REV", "Revision", false) }; }); // A, the only revision, is the initial one
+            WriteConfig(c => { c.OmitIntialRow = true; c.ColumnsField = new[] { Column("REV", "Revision", false, mm: 12), Column("DESCRIPTION", "Comment", false) }; }); // A, the only revision, is the initial one
             var doc = OpenDrawing(Local("RT/d.dwg"));
             doc.Database.Measurement = MeasurementValue.Metric;
 
@@ -160,7 +160,7 @@ namespace HyDrawVault.Tests
 
             var table = Content(doc).table;
             Assert.Equal(2, table.Rows.Count); // title and header
-            Assert.Equal(12.5, table.Columns[0].Width); // 3 characters: 0.6 * 2.5 * 3 + 2 * 1.5 + 5
+            Assert.Equal(new[] { 12, 24.5 }, table.Columns.Select(c => c.Width)); // 11 characters: 0.6 * 2.5 * 11 + 2 * 1.5 + 5
         }
 
         [Theory]
