@@ -46,7 +46,7 @@ namespace HyDrawVault
     }
 
     /// <summary>
-    /// One command per job; each dialog is shown modally, as AutoCAD shows a plug-in's dialogs.
+    /// The plug-in's commands; each dialog is shown modally, as AutoCAD shows a plug-in's dialogs.
     /// </summary>
     public class Commands
     {

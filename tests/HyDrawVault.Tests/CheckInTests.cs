@@ -39,7 +39,7 @@ namespace HyDrawVault.Tests
         static byte[] Bytes(Connection conn, long versionId) => conn.WebServiceManager.DocumentService.GetDownloadTicketsByFileIds(new[] { versionId })[0].Bytes;
 
         [Fact]
-        public void Job3_new_drawing_is_checked_in_into_a_picked_folder_whose_subfolders_load_on_click()
+        public void New_drawing_is_checked_in_into_a_picked_folder_whose_subfolders_load_on_click()
         {
             var conn = Login();
             var projects = AutodeskVault.createNewFolder(1, conn, false, "Projects");
@@ -154,7 +154,7 @@ namespace HyDrawVault.Tests
         }
 
         [Fact]
-        public void Job4_new_folder_from_the_picker_refuses_empty_and_duplicate_names_and_receives_the_check_in()
+        public void New_folder_from_the_picker_refuses_empty_and_duplicate_names_and_receives_the_check_in()
         {
             var conn = Login();
             var projects = AutodeskVault.createNewFolder(1, conn, false, "Projects");
@@ -188,7 +188,7 @@ namespace HyDrawVault.Tests
         [InlineData(true, "Plan.dwg")]
         [InlineData(false, "Plan.dwg")]
         [InlineData(true, "Part.dxf")] // no temporary DXF beside it: the working file itself goes in
-        public void Job5_checked_out_drawing_in_the_vault_gets_a_new_version(bool keep, string name)
+        public void Checked_out_drawing_in_the_vault_gets_a_new_version(bool keep, string name)
         {
             var conn = Login();
             var first = AddToVault(conn, "Projects/" + name, "v1");
@@ -211,7 +211,7 @@ namespace HyDrawVault.Tests
         }
 
         [Fact]
-        public void Job6_drawing_under_the_working_folder_gets_vault_folders_made_from_its_path()
+        public void Drawing_under_the_working_folder_gets_vault_folders_made_from_its_path()
         {
             var conn = Login();
             AutodeskVault.createNewFolder(1, conn, false, "A");

@@ -15,7 +15,7 @@ using Options = Vault_Options.Vault_Options;
 
 namespace HyDrawVault.Tests
 {
-    /// <summary>Jobs 1 and 2 (login dialog, automatic login) and 11 (the options dialog).</summary>
+    /// <summary>The login dialog, the automatic login and the options dialog.</summary>
     public class LoginOptionsTests : VaultTest
     {
 
@@ -41,7 +41,7 @@ namespace HyDrawVault.Tests
                 return (utility.VaultConfig)new XmlSerializer(typeof(utility.VaultConfig)).Deserialize(r);
         }
 
-        // ---- Job 1: login dialog ----
+        // ---- login dialog ----
 
         [Theory]
         [InlineData("localhost^srv2", "LOCALHOST", "srv2^LOCALHOST", "Vault^Old", "vault", "Old^vault")] // known: moved last, case ignored
@@ -129,7 +129,7 @@ namespace HyDrawVault.Tests
             Assert.Null(Commands.ExistingConnection());
         }
 
-        // ---- Job 2: automatic login at plug-in start ----
+        // ---- automatic login at plug-in start ----
 
         [Theory]
         [InlineData(true, "design", true)]
@@ -145,7 +145,7 @@ namespace HyDrawVault.Tests
             Assert.Equal(autoLogin && !connected ? new[] { "The user name or password is incorrect." } : new string[0], msgs);
         }
 
-        // ---- Job 11: options ----
+        // ---- options ----
 
         static DataGridView Grid(Options f) => Field<DataGridView>(f, "DGVRevTbl");
         static void Ok(Options f) => Field<Button>(f, "BtnOk").PerformClick();

@@ -12,7 +12,7 @@ using AcApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace HyDrawVault.Tests
 {
-    /// <summary>Jobs 13 (undo check-out), 14 (log out, exit) and 15 (the other AutodeskVault calls), and the commands' refusals.</summary>
+    /// <summary>Undo check-out, log out and exit, the other AutodeskVault calls, and the commands' refusals.</summary>
     public class VaultApiTests : VaultTest
     {
         static readonly DateTime T0 = new DateTime(2021, 1, 1), T1 = new DateTime(2022, 1, 1), T2 = new DateTime(2023, 1, 1);
