@@ -200,8 +200,7 @@ namespace HyDrawVault_Check_In_Check_Out
             try
             {
                 Rectangle treenodebounds = e.Node.Bounds;
-                bool isproject = false;
-                bool is_backup_pending = false;
+                bool islibrary = false;
                 if (e.Node.IsSelected)
                 {
                     // The highlight shifts 21 units right and widens by 10, so it covers the icon
@@ -209,7 +208,6 @@ namespace HyDrawVault_Check_In_Check_Out
                     // the node's own bounds.
                     treenodebounds.Width += ChangeDimValueAccordingToDPI(10, this);
                     treenodebounds.X += ChangeDimValueAccordingToDPI(21, this);
-                    var left = treenodebounds.Left;
 
                     var solidBrush = new SolidBrush(Color.LightSkyBlue);
                     e.Graphics.FillRectangle(solidBrush, treenodebounds);
@@ -224,7 +222,7 @@ namespace HyDrawVault_Check_In_Check_Out
                     string[] arrtag = e.Node.Tag.ToString().Split('^');
                     if (arrtag[0].ToLowerInvariant() == "true")
                     {
-                        isproject = true;
+                        islibrary = true;
                     }
                 }
 
@@ -246,41 +244,40 @@ namespace HyDrawVault_Check_In_Check_Out
 
                         if (imgexpandcollapse == null) return;
                         Graphics g = Graphics.FromImage(imgexpandcollapse);
-                        IntPtr iptr = g.GetHdc();
+                        g.GetHdc();
                         g.ReleaseHdc();
                         g.Dispose();
                         e.Graphics.DrawImage(imgexpandcollapse, pointImage);
 
-                        Point pointProjectImage = new Point(treenodebounds.Location.X + ChangeDimValueAccordingToDPI(3, this), treenodebounds.Location.Y + ChangeDimValueAccordingToDPI(0, this));
+                        Point pointFolderImage = new Point(treenodebounds.Location.X + ChangeDimValueAccordingToDPI(3, this), treenodebounds.Location.Y + ChangeDimValueAccordingToDPI(0, this));
 
-                        System.Drawing.Image imgProject;
+                        System.Drawing.Image imgFolder;
                         {
-                            if (isproject)
+                            if (islibrary)
                             {
-                                imgProject = Resources.Library5;
+                                imgFolder = Resources.Library5;
                             }
                             else
                             {
-                                imgProject = Resources.Closed_standing_folder_64_32_24_16;
+                                imgFolder = Resources.Closed_standing_folder_64_32_24_16;
                             }
                         }
-                        if (imgProject == null) return;
+                        if (imgFolder == null) return;
 
-                        Graphics g1 = Graphics.FromImage(imgProject);
-                        IntPtr iptr1 = g1.GetHdc();
-                        g1.ReleaseHdc();
-                        g1.Dispose();
-                        e.Graphics.DrawImage(imgProject, pointProjectImage);
+                        Graphics folderGraphics = Graphics.FromImage(imgFolder);
+                        folderGraphics.GetHdc();
+                        folderGraphics.ReleaseHdc();
+                        folderGraphics.Dispose();
+                        e.Graphics.DrawImage(imgFolder, pointFolderImage);
 
                         Font nodeFont = e.Node.NodeFont;
                         if (nodeFont == null) nodeFont = treeViewNewFolder.Font;
                         System.Drawing.Brush brush = System.Drawing.SystemBrushes.WindowText;
-                        Color color = Color.Red;
-                        Rectangle treeviewnode_top = treenodebounds;
-                        treeviewnode_top.Width += ChangeDimValueAccordingToDPI(95, this);
+                        Rectangle textBounds = treenodebounds;
+                        textBounds.Width += ChangeDimValueAccordingToDPI(95, this);
                         // The text box is widened by 95 and then inset by 21 on each side, a net
                         // gain of 53. At 96 DPI, bounds X=40, W=60 give a text box of X=61, W=113.
-                        e.Graphics.DrawString(e.Node.Text, nodeFont, brush, Rectangle.Inflate(treeviewnode_top, ChangeDimValueAccordingToDPI(-21, this), 0));
+                        e.Graphics.DrawString(e.Node.Text, nodeFont, brush, Rectangle.Inflate(textBounds, ChangeDimValueAccordingToDPI(-21, this), 0));
                     }
 
                 }
@@ -288,27 +285,27 @@ namespace HyDrawVault_Check_In_Check_Out
                 {
                     if (e.Node.Bounds.X.ToString() != "0")
                     {
-                        Point pointProjectImage = new Point(treenodebounds.Location.X + ChangeDimValueAccordingToDPI(3, this), treenodebounds.Location.Y + ChangeDimValueAccordingToDPI(0, this));
-                        System.Drawing.Image imgProject;
+                        Point pointFolderImage = new Point(treenodebounds.Location.X + ChangeDimValueAccordingToDPI(3, this), treenodebounds.Location.Y + ChangeDimValueAccordingToDPI(0, this));
+                        System.Drawing.Image imgFolder;
                         {
 
-                            if (isproject)
+                            if (islibrary)
                             {
-                                imgProject = Resources.Library5;
+                                imgFolder = Resources.Library5;
                             }
                             else
                             {
-                                imgProject = Resources.Closed_standing_folder_64_32_24_16;
+                                imgFolder = Resources.Closed_standing_folder_64_32_24_16;
                             }
                         }
-                        e.Graphics.DrawImage(imgProject, pointProjectImage);
+                        e.Graphics.DrawImage(imgFolder, pointFolderImage);
 
                         Font nodeFont = e.Node.NodeFont;
                         if (nodeFont == null) nodeFont = treeViewNewFolder.Font;
                         System.Drawing.Brush brush = System.Drawing.SystemBrushes.WindowText;
-                        Rectangle treeviewnode_top = treenodebounds;
-                        treeviewnode_top.Width += ChangeDimValueAccordingToDPI(95, this);
-                        e.Graphics.DrawString(e.Node.Text, nodeFont, brush, Rectangle.Inflate(treeviewnode_top, ChangeDimValueAccordingToDPI(-21, this), 0));
+                        Rectangle textBounds = treenodebounds;
+                        textBounds.Width += ChangeDimValueAccordingToDPI(95, this);
+                        e.Graphics.DrawString(e.Node.Text, nodeFont, brush, Rectangle.Inflate(textBounds, ChangeDimValueAccordingToDPI(-21, this), 0));
                     }
                 }
             }
