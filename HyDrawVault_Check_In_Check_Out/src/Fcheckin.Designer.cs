@@ -171,7 +171,7 @@ namespace HyDrawVault_Check_In_Check_Out
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.FCheckIn_Load);
             this.Shown += new System.EventHandler(this.FCheckIn_Shown);
             this.GrbVisualization.ResumeLayout(false);
             this.GrbVisualization.PerformLayout();

@@ -7,7 +7,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Properties;
 using VDF = Autodesk.DataManagement.Client.Framework;
-using VltFile = Autodesk.Connectivity.WebServices.File;
 
 namespace HyDrawVault_Check_In_Check_Out
 {
@@ -49,7 +48,7 @@ namespace HyDrawVault_Check_In_Check_Out
 
         /// <summary>
         /// GrbVisualization is hidden in the designer, so this checkbox normally reflects only the
-        /// saved setting loaded in Form1_Load.
+        /// saved setting loaded in FCheckIn_Load.
         /// </summary>
         private void CkbCreate_Visualization_Attachment_CheckedChanged(object sender, EventArgs e)
         {
@@ -108,7 +107,7 @@ namespace HyDrawVault_Check_In_Check_Out
             this.Close();
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void FCheckIn_Load(object sender, EventArgs e)
         {
             if (filepresentinserver == false)
             {
@@ -154,8 +153,7 @@ namespace HyDrawVault_Check_In_Check_Out
             string localpath = string.Empty;
             try
             {
-                HostApplicationServices hs = HostApplicationServices.Current;
-                localpath = hs.FindFile(doc.Name, doc.Database, FindFileHint.Default);
+                localpath = HostApplicationServices.Current.FindFile(doc.Name, doc.Database, FindFileHint.Default);
             }
             catch
             { }
@@ -255,7 +253,6 @@ namespace HyDrawVault_Check_In_Check_Out
                 }
                 else
                 {
-                    VltFile ofileinserver;
                     var fileworkingpath = olocalfilepath;
                     // As above, the drawing must be closed before check-in. The working path was
                     // captured beforehand.
@@ -265,7 +262,6 @@ namespace HyDrawVault_Check_In_Check_Out
                     // in. The comparison is case-sensitive, so ".DXF" does not match.
                     if (System.IO.Path.GetExtension(fileworkingpath) == ".dxf")
                     {
-                        string ofilename = System.IO.Path.GetFileName(fileworkingpath);
                         string tempfilename = System.IO.Path.GetDirectoryName(fileworkingpath) + "\\tempDXFVaultfile.dxf";
                         System.IO.FileInfo fi = new System.IO.FileInfo(tempfilename);
                         if (fi.Exists == true)
@@ -276,11 +272,11 @@ namespace HyDrawVault_Check_In_Check_Out
                     }
                     if (CkbKeepfilechecked.Checked)
                     {
-                        ofileinserver = VaultAPI_Interface.AutodeskVault.checkinfile(m_connection, alreadycheckedinfileiter, txtComment.Text.Trim(), true, null, null, oFileClassification);
+                        VaultAPI_Interface.AutodeskVault.checkinfile(m_connection, alreadycheckedinfileiter, txtComment.Text.Trim(), true, null, null, oFileClassification);
                     }
                     else
                     {
-                        ofileinserver = VaultAPI_Interface.AutodeskVault.checkinfile(m_connection, alreadycheckedinfileiter, txtComment.Text.Trim(), false, null, null, oFileClassification);
+                        VaultAPI_Interface.AutodeskVault.checkinfile(m_connection, alreadycheckedinfileiter, txtComment.Text.Trim(), false, null, null, oFileClassification);
                     }
 
                     // Without "close files", the checked-in working file is reopened writable and
