@@ -34,8 +34,8 @@ namespace MineRa
 		internal ComboBox CmbServer;
 		internal ComboBox CmbVault;
 		private utility outility = null;
-		private int servercount = 1000;
-		private int vaultcount = 1000;
+		private int maxservercount = 1000;
+		private int maxvaultcount = 1000;
 		private bool showloginform = true;
 		private System.ComponentModel.IContainer components = null;
 
@@ -46,9 +46,9 @@ namespace MineRa
 				resmanager = new ResManager();
 			}
 			InitializeComponent();
-			string text = Text;
-			resmanager.UpdateFromResourceFile(base.Controls, ref text);
-			Text = text;
+			string title = Text;
+			resmanager.UpdateFromResourceFile(base.Controls, ref title);
+			Text = title;
 			showloginform = oshowloginform;
 		}
 
@@ -105,9 +105,9 @@ namespace MineRa
 				if (CurrentForm != null)
 				{
 					Graphics graphics = CurrentForm.CreateGraphics();
-					double num = ((double)graphics.DpiX / 96.0);
+					double scale = (graphics.DpiX / 96.0);
 					graphics.Dispose();
-					return Convert.ToInt32((double)Value * num);
+					return Convert.ToInt32(Value * scale);
 				}
 				return Value;
 			}
@@ -155,16 +155,16 @@ namespace MineRa
 			}
 			string[] array = outility.VaultVersion.Split('^');
 			array = array.Reverse().ToArray();
-			foreach (string item in array)
+			foreach (string vault in array)
 			{
-				CmbVault.Items.Add(item);
+				CmbVault.Items.Add(vault);
 			}
 			CmbVault.SelectedIndex = 0;
 			array = outility.ServerName.Split('^');
 			array = array.Reverse().ToArray();
-			foreach (string item2 in array)
+			foreach (string server in array)
 			{
-				CmbServer.Items.Add(item2);
+				CmbServer.Items.Add(server);
 			}
 			CmbServer.SelectedIndex = 0;
 			collapseform(Properties.Settings.Default.iscollapsed);
@@ -180,10 +180,10 @@ namespace MineRa
 			{
 				outility = new utility();
 			}
-			List<string> list = outility.ServerName.Split('^').ToList();
-			List<string> list2 = outility.VaultVersion.Split('^').ToList();
-			string server = list[list.Count - 1];
-			string vault = list2[list2.Count - 1];
+			List<string> servers = outility.ServerName.Split('^').ToList();
+			List<string> vaults = outility.VaultVersion.Split('^').ToList();
+			string server = servers[servers.Count - 1];
+			string vault = vaults[vaults.Count - 1];
 			checkConnection(server, vault, outility.UserName, outility.Password, outility.WindowsAuthentication);
 		}
 
@@ -216,82 +216,80 @@ namespace MineRa
 		private void BtnOK_Click(object sender, EventArgs e)
 		{
 			outility = new utility();
-			string text = txtUserName.Text.Trim();
-			string text2 = CmbServer.Text.Trim();
-			string text3 = CmbVault.Text.Trim();
+			string userName = txtUserName.Text.Trim();
+			string serverName = CmbServer.Text.Trim();
+			string vaultName = CmbVault.Text.Trim();
 			List<string> serverlist = outility.ServerName.Split('^').ToList();
 			List<string> versionlist = outility.VaultVersion.Split('^').ToList();
-			if (ValidateData(text, text2, text3) && checkConnection(text2, text3, txtUserName.Text.Trim(), txtPassword.Text, iswindowsaccount))
+			if (ValidateData(userName, serverName, vaultName) && checkConnection(serverName, vaultName, txtUserName.Text.Trim(), txtPassword.Text, iswindowsaccount))
 			{
 				if (outility.ServerName.Trim().Equals(string.Empty))
 				{
-					outility.ServerName = text2;
+					outility.ServerName = serverName;
 				}
 				else
 				{
-					string item = text2;
-					if (!serverlist.ConvertAll((string d) => d.ToLowerInvariant()).Contains(item.ToLowerInvariant()))
+					string server = serverName;
+					if (!serverlist.ConvertAll((string d) => d.ToLowerInvariant()).Contains(server.ToLowerInvariant()))
 					{
-						if (serverlist.Count() == servercount)
+						if (serverlist.Count() == maxservercount)
 						{
 							serverlist.RemoveAt(0);
-							serverlist.Add(item);
+							serverlist.Add(server);
 							outility.ServerName = string.Join("^", serverlist.ToArray());
 						}
 						else
 						{
-							outility.ServerName = outility.ServerName + "^" + item;
+							outility.ServerName = outility.ServerName + "^" + server;
 						}
 					}
 					else
 					{
 						for (int i = 0; i < serverlist.Count(); i++)
 						{
-							List<string> list = serverlist.ConvertAll((string d) => d.ToLowerInvariant());
-							if (list[i] == item.ToLowerInvariant())
+							List<string> lowerServers = serverlist.ConvertAll((string d) => d.ToLowerInvariant());
+							if (lowerServers[i] == server.ToLowerInvariant())
 							{
-								string item2 = serverlist[i];
-								serverlist.Remove(item2);
+								serverlist.Remove(serverlist[i]);
 								break;
 							}
 						}
-						serverlist.Add(item);
+						serverlist.Add(server);
 						outility.ServerName = string.Join("^", serverlist.ToArray());
 					}
 				}
 				if (outility.VaultVersion.Trim().Equals(string.Empty))
 				{
-					outility.VaultVersion = text3;
+					outility.VaultVersion = vaultName;
 				}
 				else
 				{
-					string item3 = text3;
-					if (!versionlist.ConvertAll((string d) => d.ToLowerInvariant()).Contains(item3.ToLowerInvariant()))
+					string vault = vaultName;
+					if (!versionlist.ConvertAll((string d) => d.ToLowerInvariant()).Contains(vault.ToLowerInvariant()))
 					{
-						if (versionlist.Count() == vaultcount)
+						if (versionlist.Count() == maxvaultcount)
 						{
 							versionlist.RemoveAt(0);
-							versionlist.Add(item3);
+							versionlist.Add(vault);
 							outility.VaultVersion = string.Join("^", versionlist.ToArray());
 						}
 						else
 						{
-							outility.VaultVersion = outility.VaultVersion + "^" + item3;
+							outility.VaultVersion = outility.VaultVersion + "^" + vault;
 						}
 					}
 					else
 					{
 						for (int j = 0; j < versionlist.Count(); j++)
 						{
-							List<string> list2 = versionlist.ConvertAll((string d) => d.ToLowerInvariant());
-							if (list2[j] == item3.ToLowerInvariant())
+							List<string> lowerVaults = versionlist.ConvertAll((string d) => d.ToLowerInvariant());
+							if (lowerVaults[j] == vault.ToLowerInvariant())
 							{
-								string item4 = versionlist[j];
-								versionlist.Remove(item4);
+								versionlist.Remove(versionlist[j]);
 								break;
 							}
 						}
-						versionlist.Add(item3);
+						versionlist.Add(vault);
 						outility.VaultVersion = string.Join("^", versionlist.ToArray());
 					}
 				}
@@ -409,7 +407,7 @@ namespace MineRa
 			}
 		}
 
-		private void FLogin_Shown_1(object sender, EventArgs e)
+		private void FLogin_Shown(object sender, EventArgs e)
 		{
 			CUtility.GetFormLocationAsPerScreen(this);
 		}
@@ -605,7 +603,7 @@ namespace MineRa
 			StartPosition = FormStartPosition.CenterParent;
 			Text = "Log In";
 			Load += new EventHandler(FLogin_Load);
-			Shown += new EventHandler(FLogin_Shown_1);
+			Shown += new EventHandler(FLogin_Shown);
 			KeyPress += new KeyPressEventHandler(FLogin_KeyPress);
 			PnlVault.ResumeLayout(false);
 			PnlMinimize.ResumeLayout(false);
