@@ -342,8 +342,8 @@ namespace Vault_Options
                     // drawing unit picks which stored width is shown: inches for UnitInchDec,
                     // millimetres otherwise.
                     Settings acSet = CUtility.ReadData(acDoc);
-                    double indexvalue = acSet.DrawingUnit == Settings.EnumUnitType.UnitInchDec ? fieldS.WidthInInches : fieldS.WidthInMm;
-                    int drpRowIndex = AddColmnInRvsnTbl(fieldS.Name, fieldS.Property, fieldS.Checked, indexvalue);
+                    double width = acSet.DrawingUnit == Settings.EnumUnitType.UnitInchDec ? fieldS.WidthInInches : fieldS.WidthInMm;
+                    int drpRowIndex = AddColmnInRvsnTbl(fieldS.Name, fieldS.Property, fieldS.Checked, width);
                 }
 
                 CmbRvsn.SelectedItem = config.Contents.Revision;
@@ -393,33 +393,33 @@ namespace Vault_Options
                 // A width of 0 or less shows as an empty cell, so new rows start blank and both
                 // Add and OK demand a width.
                 DGVRevTbl.Rows[drpRowIndex].Cells[2].Value = col_width > 0 ? (object)col_width : string.Empty;
-                DataGridViewComboBoxCell ComboCol_VaultProps = (DataGridViewComboBoxCell)DGVRevTbl.Rows[drpRowIndex].Cells[1];
+                DataGridViewComboBoxCell propertyCell = (DataGridViewComboBoxCell)DGVRevTbl.Rows[drpRowIndex].Cells[1];
                 if (PropList.Count() > 0)
                 {
                     foreach (string strPropDef in PropList)
                     {
-                        ComboCol_VaultProps.Items.Add(strPropDef);
+                        propertyCell.Items.Add(strPropDef);
                     }
                 }
-                ComboCol_VaultProps.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
-                ComboCol_VaultProps.DisplayStyleForCurrentCellOnly = true;
-                ComboCol_VaultProps.FlatStyle = FlatStyle.Flat;
-                DataGridViewCheckBoxCell ColCBs = (DataGridViewCheckBoxCell)DGVRevTbl.Rows[drpRowIndex].Cells[3];
+                propertyCell.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
+                propertyCell.DisplayStyleForCurrentCellOnly = true;
+                propertyCell.FlatStyle = FlatStyle.Flat;
+                DataGridViewCheckBoxCell releasedOnlyCell = (DataGridViewCheckBoxCell)DGVRevTbl.Rows[drpRowIndex].Cells[3];
                 // Config entries mapped to "revision" or "revisione", in any letter case, are
                 // redirected to the server's revision display name, and their released-only box is
                 // forced off. RowPostPaint also locks that box for such rows.
                 if (propValue.ToLowerInvariant().Equals("revisione") || propValue.ToLowerInvariant().Equals("revision"))
                 {
-                    ComboCol_VaultProps.Value = serverrevisiondisplayname;
+                    propertyCell.Value = serverrevisiondisplayname;
                     // The cell is given a boolean, which both Mono and .NET show as ticked or not;
                     // a click stores a boolean under Mono and the TrueValue/FalseValue strings
                     // "true"/"false" under .NET, and SaveRevsnTbl reads either.
-                    ColCBs.Value = false;
+                    releasedOnlyCell.Value = false;
                 }
                 else
                 {
-                    ComboCol_VaultProps.Value = propValue;
-                    ColCBs.Value = isChecked;
+                    propertyCell.Value = propValue;
+                    releasedOnlyCell.Value = isChecked;
                 }
             }
             catch (Exception ex)
@@ -532,21 +532,21 @@ namespace Vault_Options
                     return;
                 // With FullRowSelect on and MultiSelect off, the first selected cell gives the
                 // single selected row (Mono clears the row before its cells on a row change).
-                int rowcnt = DGVRevTbl.SelectedCells[0].RowIndex;
+                int rowIndex = DGVRevTbl.SelectedCells[0].RowIndex;
                 BtnDelete.Enabled = true;
-                BtnMoveUp.Enabled = rowcnt > 0;
-                BtnMoveDown.Enabled = rowcnt < DGVRevTbl.Rows.Count - 1;
+                BtnMoveUp.Enabled = rowIndex > 0;
+                BtnMoveDown.Enabled = rowIndex < DGVRevTbl.Rows.Count - 1;
                 // A row whose property or header is an empty string cannot move. Null values do
                 // not count here.
-                if ((DGVRevTbl.Rows[rowcnt].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowcnt].Cells["ColVaultProps"].Value.ToString() == string.Empty) || (DGVRevTbl.Rows[rowcnt].Cells["Col_Header"].Value != null && DGVRevTbl.Rows[rowcnt].Cells["Col_Header"].Value.ToString() == string.Empty))
+                if ((DGVRevTbl.Rows[rowIndex].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowIndex].Cells["ColVaultProps"].Value.ToString() == string.Empty) || (DGVRevTbl.Rows[rowIndex].Cells["Col_Header"].Value != null && DGVRevTbl.Rows[rowIndex].Cells["Col_Header"].Value.ToString() == string.Empty))
                 {
                     BtnMoveDown.Enabled = false;
                     BtnMoveUp.Enabled = false;
                 }
                 // The second-to-last row cannot move down past an incomplete last row.
-                if (rowcnt == DGVRevTbl.RowCount - 2)
+                if (rowIndex == DGVRevTbl.RowCount - 2)
                 {
-                    if (DGVRevTbl.Rows[rowcnt + 1].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowcnt + 1].Cells["Col_Header"].Value.ToString() == string.Empty)
+                    if (DGVRevTbl.Rows[rowIndex + 1].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowIndex + 1].Cells["Col_Header"].Value.ToString() == string.Empty)
                     {
                         BtnMoveDown.Enabled = false;
                     }
@@ -643,8 +643,8 @@ namespace Vault_Options
             // This enters edit mode on a single click.
             DGVRevTbl.BeginEdit(true);
             //if remove text before sorting enabling off
-            int rowcnt = DGVRevTbl.SelectedCells[0].RowIndex;
-            if ((DGVRevTbl.Rows[rowcnt].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowcnt].Cells["ColVaultProps"].Value.ToString() == string.Empty) || (DGVRevTbl.Rows[rowcnt].Cells["Col_Header"].Value != null && DGVRevTbl.Rows[rowcnt].Cells["Col_Header"].Value.ToString() == string.Empty))
+            int rowIndex = DGVRevTbl.SelectedCells[0].RowIndex;
+            if ((DGVRevTbl.Rows[rowIndex].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowIndex].Cells["ColVaultProps"].Value.ToString() == string.Empty) || (DGVRevTbl.Rows[rowIndex].Cells["Col_Header"].Value != null && DGVRevTbl.Rows[rowIndex].Cells["Col_Header"].Value.ToString() == string.Empty))
             {
                 BtnMoveDown.Enabled = false;
                 BtnMoveUp.Enabled = false;
@@ -694,8 +694,8 @@ namespace Vault_Options
 
                 var location = e.CellBounds.Location;
                 var pic = Properties.Resources.Checkbox_Colmn_header;
-                var width = (e.CellBounds.Width - pic.Width) / 2;
-                location.X += width;
+                var offsetX = (e.CellBounds.Width - pic.Width) / 2;
+                location.X += offsetX;
                 location.Y += 3;
                 e.Graphics.DrawImage(pic, location);
                 e.Handled = true;
@@ -711,8 +711,8 @@ namespace Vault_Options
             // last property and the last width must be filled. Otherwise the checks below report
             // the first missing item and nothing is added.
             int addRow = 0;
-            int rowcnt = DGVRevTbl.Rows.Count - 1;
-            if (rowcnt == -1)
+            int lastRowIndex = DGVRevTbl.Rows.Count - 1;
+            if (lastRowIndex == -1)
             {
                 int indx = AddColmnInRvsnTbl();
                 DGVRevTbl.ClearSelection();
@@ -721,7 +721,7 @@ namespace Vault_Options
                 DGVRevTbl.Rows[indx].Cells[0].Selected = true;
                 addRow = 1;
             }
-            else if (rowcnt == 0 && !string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[rowcnt].Cells[0].Value) && !string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[rowcnt].Cells[1].Value))
+            else if (lastRowIndex == 0 && !string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[lastRowIndex].Cells[0].Value) && !string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[lastRowIndex].Cells[1].Value))
             {
                 int indx = AddColmnInRvsnTbl();
                 DGVRevTbl.ClearSelection();
@@ -730,7 +730,7 @@ namespace Vault_Options
                 DGVRevTbl.Rows[indx].Cells[0].Selected = true;
                 addRow = 1;
             }
-            else if (rowcnt > 0 && !string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[rowcnt].Cells[0].Value) && !string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[rowcnt - 1].Cells[0].Value) && !string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[rowcnt].Cells[1].Value) && !string.IsNullOrWhiteSpace(Convert.ToString(DGVRevTbl.Rows[rowcnt].Cells[2].Value)))
+            else if (lastRowIndex > 0 && !string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[lastRowIndex].Cells[0].Value) && !string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[lastRowIndex - 1].Cells[0].Value) && !string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[lastRowIndex].Cells[1].Value) && !string.IsNullOrWhiteSpace(Convert.ToString(DGVRevTbl.Rows[lastRowIndex].Cells[2].Value)))
             {
                 int indx = AddColmnInRvsnTbl();
                 DGVRevTbl.ClearSelection();
@@ -740,19 +740,19 @@ namespace Vault_Options
                 addRow = 1;
             }
 
-            if (rowcnt == -1)
+            if (lastRowIndex == -1)
                 return;
 
             //only when control comes here this msg will come
-            if (rowcnt == 0)
+            if (lastRowIndex == 0)
             {
-                if (string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[rowcnt].Cells[0].Value))
+                if (string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[lastRowIndex].Cells[0].Value))
                 {
                     MessageBox.Show(resmanager.GetString("ColumnHeaderCannotBeEmpty"), resmanager.GetString("VaultOptions"));
                     return;
                 }
             }
-            else if (string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[rowcnt].Cells[0].Value) || string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[rowcnt - 1].Cells[0].Value))
+            else if (string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[lastRowIndex].Cells[0].Value) || string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[lastRowIndex - 1].Cells[0].Value))
             {
                 MessageBox.Show(resmanager.GetString("ColumnHeaderCannotBeEmpty"), resmanager.GetString("VaultOptions"));
                 return;
@@ -760,9 +760,9 @@ namespace Vault_Options
 
             if (addRow == 0)
             {
-                if (rowcnt == 0)
+                if (lastRowIndex == 0)
                 {
-                    var text = DGVRevTbl.Rows[rowcnt].Cells[2].Value;
+                    var text = DGVRevTbl.Rows[lastRowIndex].Cells[2].Value;
                     if (text == null || string.IsNullOrWhiteSpace(text.ToString()))
                     {
                         MessageBox.Show(resmanager.GetString("ColumnWidthCannotBeEmpty"), resmanager.GetString("VaultOptions"));
@@ -790,7 +790,7 @@ namespace Vault_Options
                 }
                 else
                 {
-                    foreach (object text in new object[] { DGVRevTbl.Rows[rowcnt].Cells[2].Value, DGVRevTbl.Rows[rowcnt - 1].Cells[2].Value })
+                    foreach (object text in new object[] { DGVRevTbl.Rows[lastRowIndex].Cells[2].Value, DGVRevTbl.Rows[lastRowIndex - 1].Cells[2].Value })
                     {
                         if (text == null || string.IsNullOrWhiteSpace(text.ToString()))
                         {
@@ -816,7 +816,7 @@ namespace Vault_Options
                         }
                     }
                 }
-                if (string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[rowcnt].Cells[1].Value))
+                if (string.IsNullOrWhiteSpace((string)DGVRevTbl.Rows[lastRowIndex].Cells[1].Value))
                 {
                     MessageBox.Show(resmanager.GetString("PleaseMapPropertyToColumnHeader"), resmanager.GetString("VaultOptions"));
                 }
@@ -854,8 +854,8 @@ namespace Vault_Options
                 int currrow = DGVRevTbl.SelectedRows[0].Index;
                 // The grid scrolls one row when the moved row falls outside the visible range.
                 SwapRows(currrow, currrow - 1);
-                int temp_FirstDisplayedScrollingRowIndex = DGVRevTbl.SelectedCells[0].RowIndex;
-                if (temp_FirstDisplayedScrollingRowIndex < DGVRevTbl.FirstDisplayedScrollingRowIndex || temp_FirstDisplayedScrollingRowIndex >= (DGVRevTbl.FirstDisplayedScrollingRowIndex + DGVRevTbl.DisplayedRowCount(false)))
+                int selectedRowIndex = DGVRevTbl.SelectedCells[0].RowIndex;
+                if (selectedRowIndex < DGVRevTbl.FirstDisplayedScrollingRowIndex || selectedRowIndex >= (DGVRevTbl.FirstDisplayedScrollingRowIndex + DGVRevTbl.DisplayedRowCount(false)))
                 {
                     DGVRevTbl.FirstDisplayedScrollingRowIndex = DGVRevTbl.FirstDisplayedScrollingRowIndex - 1;
                 }
@@ -873,8 +873,8 @@ namespace Vault_Options
             {
                 int currrow = DGVRevTbl.SelectedRows[0].Index;
                 SwapRows(currrow, currrow + 1);
-                int temp_FirstDisplayedScrollingRowIndex = DGVRevTbl.SelectedCells[0].RowIndex;
-                if (temp_FirstDisplayedScrollingRowIndex < DGVRevTbl.FirstDisplayedScrollingRowIndex || temp_FirstDisplayedScrollingRowIndex >= (DGVRevTbl.FirstDisplayedScrollingRowIndex + DGVRevTbl.DisplayedRowCount(false)))
+                int selectedRowIndex = DGVRevTbl.SelectedCells[0].RowIndex;
+                if (selectedRowIndex < DGVRevTbl.FirstDisplayedScrollingRowIndex || selectedRowIndex >= (DGVRevTbl.FirstDisplayedScrollingRowIndex + DGVRevTbl.DisplayedRowCount(false)))
                 {
                     DGVRevTbl.FirstDisplayedScrollingRowIndex = DGVRevTbl.FirstDisplayedScrollingRowIndex + 1;
                 }
@@ -892,7 +892,7 @@ namespace Vault_Options
             {
                 // Falls back to the current row when nothing is selected.
                 if (DGVRevTbl.SelectedCells.Count == 0) DGVRevTbl.CurrentRow.Selected = true;
-                DataGridViewRow previousRow = DGVRevTbl.Rows[swapIndx];
+                DataGridViewRow swapRow = DGVRevTbl.Rows[swapIndx];
                 DataGridViewRow currentRow = DGVRevTbl.Rows[selectdIndx];
                 DGVRevTbl.Focus();
                 // Both rows are removed and reinserted, and the row objects keep their values and
@@ -903,24 +903,24 @@ namespace Vault_Options
                 DGVRevTbl.Focus();
                 DGVRevTbl.Rows.Insert(swapIndx, currentRow);
                 DGVRevTbl.Focus();
-                DGVRevTbl.Rows.Remove(previousRow);
+                DGVRevTbl.Rows.Remove(swapRow);
                 DGVRevTbl.Focus();
-                DGVRevTbl.Rows.Insert(selectdIndx, previousRow);
+                DGVRevTbl.Rows.Insert(selectdIndx, swapRow);
                 DGVRevTbl.Focus();
                 // The selection follows the moved row.
                 DGVRevTbl.Rows[swapIndx].Selected = true;
                 DGVRevTbl.Focus();
                 if (DGVRevTbl.SelectedCells == null || DGVRevTbl.SelectedCells.Count == 0)
                     return;
-                int rowcnt = DGVRevTbl.SelectedCells[0].RowIndex;
+                int rowIndex = DGVRevTbl.SelectedCells[0].RowIndex;
                 DGVRevTbl.Focus();
                 BtnDelete.Enabled = true;
-                BtnMoveUp.Enabled = rowcnt > 0;
+                BtnMoveUp.Enabled = rowIndex > 0;
                 DGVRevTbl.Focus();
-                BtnMoveDown.Enabled = rowcnt != (DGVRevTbl.Rows.Count - 1);
-                if (rowcnt == DGVRevTbl.RowCount - 2)
+                BtnMoveDown.Enabled = rowIndex != (DGVRevTbl.Rows.Count - 1);
+                if (rowIndex == DGVRevTbl.RowCount - 2)
                 {
-                    if (DGVRevTbl.Rows[rowcnt + 1].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowcnt + 1].Cells["ColVaultProps"].Value.ToString() == string.Empty)
+                    if (DGVRevTbl.Rows[rowIndex + 1].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowIndex + 1].Cells["ColVaultProps"].Value.ToString() == string.Empty)
                     {
                         BtnMoveDown.Enabled = false;
                     }
@@ -1043,18 +1043,18 @@ namespace Vault_Options
                     // renamed. Example: in an inch drawing, row "Rev" at 0.5 saves WidthInInches
                     // 0.5 and keeps the stored WidthInMm of "Rev". config.ColumnsField still holds
                     // the loaded entries here because it is replaced only after the loop.
-                    var config_width_value = config.ColumnsField.FirstOrDefault(c => c.Name == clm.Name);
+                    var loadedColumn = config.ColumnsField.FirstOrDefault(c => c.Name == clm.Name);
 
                     //Save the width in both inches and mm
                     if (acSet.DrawingUnit == Settings.EnumUnitType.UnitInchDec)
                     {
                         clm.WidthInInches = width_value;
-                        clm.WidthInMm = config_width_value?.WidthInMm ?? 0;
+                        clm.WidthInMm = loadedColumn?.WidthInMm ?? 0;
                     }
                     else
                     {
                         clm.WidthInMm = width_value;
-                        clm.WidthInInches = config_width_value?.WidthInInches ?? 0;
+                        clm.WidthInInches = loadedColumn?.WidthInInches ?? 0;
                     }
 
                     clm.Checked = Convert.ToString(r.Cells[3].Value).ToLowerInvariant() == "true";
@@ -1229,21 +1229,21 @@ namespace Vault_Options
         {
             try
             {
-                int rowcnt = DGVRevTbl.SelectedCells[0].RowIndex;
-                if (rowcnt > 0)
+                int rowIndex = DGVRevTbl.SelectedCells[0].RowIndex;
+                if (rowIndex > 0)
                 {
                     if (((DataGridView)sender).CurrentCell.ColumnIndex == 1)
                     {
                         BtnMoveUp.Enabled = true;
                     }
-                    if ((DGVRevTbl.Rows[rowcnt].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowcnt].Cells["ColVaultProps"].Value.ToString() == string.Empty) || (DGVRevTbl.Rows[rowcnt].Cells["Col_Header"].Value != null && DGVRevTbl.Rows[rowcnt].Cells["Col_Header"].Value.ToString() == string.Empty))
+                    if ((DGVRevTbl.Rows[rowIndex].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowIndex].Cells["ColVaultProps"].Value.ToString() == string.Empty) || (DGVRevTbl.Rows[rowIndex].Cells["Col_Header"].Value != null && DGVRevTbl.Rows[rowIndex].Cells["Col_Header"].Value.ToString() == string.Empty))
                     {
                         BtnMoveDown.Enabled = false;
                         BtnMoveUp.Enabled = false;
                     }
-                    if (rowcnt == DGVRevTbl.RowCount - 2)
+                    if (rowIndex == DGVRevTbl.RowCount - 2)
                     {
-                        if (DGVRevTbl.Rows[rowcnt + 1].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowcnt + 1].Cells["Col_Header"].Value.ToString() == string.Empty)
+                        if (DGVRevTbl.Rows[rowIndex + 1].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowIndex + 1].Cells["Col_Header"].Value.ToString() == string.Empty)
                         {
                             BtnMoveDown.Enabled = false;
                         }
@@ -1309,16 +1309,16 @@ namespace Vault_Options
         {
             if (DGVRevTbl.SelectedCells == null || DGVRevTbl.SelectedCells.Count == 0)
                 return;
-            int rowcnt = DGVRevTbl.SelectedCells[0].RowIndex;
+            int rowIndex = DGVRevTbl.SelectedCells[0].RowIndex;
             if (DGVRevTbl.Rows.Count > 1)
                 BtnDelete.Enabled = true;
-            BtnMoveUp.Enabled = rowcnt > 0;
-            BtnMoveDown.Enabled = rowcnt < DGVRevTbl.Rows.Count - 1;
+            BtnMoveUp.Enabled = rowIndex > 0;
+            BtnMoveDown.Enabled = rowIndex < DGVRevTbl.Rows.Count - 1;
             // colheader says which cell is being edited. Its live text stands in for that cell's
             // stored value.
             if (colheader)
             {
-                if ((DGVRevTbl.Rows[rowcnt].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowcnt].Cells["ColVaultProps"].Value.ToString() == string.Empty) || (DGVRevTbl.Rows[rowcnt].Cells["Col_Header"].Value != null && celvalue == string.Empty))
+                if ((DGVRevTbl.Rows[rowIndex].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowIndex].Cells["ColVaultProps"].Value.ToString() == string.Empty) || (DGVRevTbl.Rows[rowIndex].Cells["Col_Header"].Value != null && celvalue == string.Empty))
                 {
                     ((Button)BtnMoveDown).Enabled = false;
                     ((Button)BtnMoveUp).Enabled = false;
@@ -1326,16 +1326,16 @@ namespace Vault_Options
             }
             else
             {
-                if ((DGVRevTbl.Rows[rowcnt].Cells["ColVaultProps"].Value != null && celvalue == string.Empty) || (DGVRevTbl.Rows[rowcnt].Cells["Col_Header"].Value != null && DGVRevTbl.Rows[rowcnt].Cells["Col_Header"].Value.ToString() == string.Empty))
+                if ((DGVRevTbl.Rows[rowIndex].Cells["ColVaultProps"].Value != null && celvalue == string.Empty) || (DGVRevTbl.Rows[rowIndex].Cells["Col_Header"].Value != null && DGVRevTbl.Rows[rowIndex].Cells["Col_Header"].Value.ToString() == string.Empty))
                 {
                     ((Button)BtnMoveDown).Enabled = false;
                     ((Button)BtnMoveUp).Enabled = false;
                 }
             }
 
-            if (rowcnt == DGVRevTbl.RowCount - 2)
+            if (rowIndex == DGVRevTbl.RowCount - 2)
             {
-                if (DGVRevTbl.Rows[rowcnt + 1].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowcnt + 1].Cells["ColVaultProps"].Value.ToString() == string.Empty)
+                if (DGVRevTbl.Rows[rowIndex + 1].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowIndex + 1].Cells["ColVaultProps"].Value.ToString() == string.Empty)
                 {
                     ((Button)BtnMoveDown).Enabled = false;
                 }
