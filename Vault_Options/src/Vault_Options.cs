@@ -202,9 +202,9 @@ namespace Vault_Options
                 {
                     oReader = new StreamReader(util.LocalSettingsPath + util.ConfigName);
                 }
-                catch (System.Exception ex1)
+                catch (System.Exception ex)
                 {
-                    MessageBox.Show(ex1.Message, resmanager.GetString("VaultOptions"));
+                    MessageBox.Show(ex.Message, resmanager.GetString("VaultOptions"));
                     return null;
                 }
             }
@@ -567,13 +567,13 @@ namespace Vault_Options
                 // exists.
                 if (r.Index == DGVRevTbl.SelectedRows[0].Index)
                 {
-                    DataGridViewComboBoxCell c1 = (DataGridViewComboBoxCell)r.Cells["ColVaultProps"];
-                    c1.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
+                    DataGridViewComboBoxCell propertyCell = (DataGridViewComboBoxCell)r.Cells["ColVaultProps"];
+                    propertyCell.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
                 }
                 else
                 {
-                    DataGridViewComboBoxCell c1 = (DataGridViewComboBoxCell)r.Cells["ColVaultProps"];
-                    c1.DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing;
+                    DataGridViewComboBoxCell propertyCell = (DataGridViewComboBoxCell)r.Cells["ColVaultProps"];
+                    propertyCell.DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing;
                 }
             }
         }
@@ -762,8 +762,8 @@ namespace Vault_Options
             {
                 if (lastRowIndex == 0)
                 {
-                    var text = DGVRevTbl.Rows[lastRowIndex].Cells[2].Value;
-                    if (text == null || string.IsNullOrWhiteSpace(text.ToString()))
+                    var widthValue = DGVRevTbl.Rows[lastRowIndex].Cells[2].Value;
+                    if (widthValue == null || string.IsNullOrWhiteSpace(widthValue.ToString()))
                     {
                         MessageBox.Show(resmanager.GetString("ColumnWidthCannotBeEmpty"), resmanager.GetString("VaultOptions"));
                         return;
@@ -773,7 +773,7 @@ namespace Vault_Options
                         double val;
                         // Parsed with the invariant culture, whereas OK parses widths with the
                         // current culture.
-                        if (double.TryParse(text.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out val))
+                        if (double.TryParse(widthValue.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out val))
                         {
                             if (val == 0)
                             {
@@ -790,9 +790,9 @@ namespace Vault_Options
                 }
                 else
                 {
-                    foreach (object text in new object[] { DGVRevTbl.Rows[lastRowIndex].Cells[2].Value, DGVRevTbl.Rows[lastRowIndex - 1].Cells[2].Value })
+                    foreach (object widthValue in new object[] { DGVRevTbl.Rows[lastRowIndex].Cells[2].Value, DGVRevTbl.Rows[lastRowIndex - 1].Cells[2].Value })
                     {
-                        if (text == null || string.IsNullOrWhiteSpace(text.ToString()))
+                        if (widthValue == null || string.IsNullOrWhiteSpace(widthValue.ToString()))
                         {
                             MessageBox.Show(resmanager.GetString("ColumnWidthCannotBeEmpty"), resmanager.GetString("VaultOptions"));
                             return;
@@ -800,7 +800,7 @@ namespace Vault_Options
                         else
                         {
                             double val;
-                            if (double.TryParse(text.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out val))
+                            if (double.TryParse(widthValue.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out val))
                             {
                                 if (val == 0)
                                 {
@@ -1095,15 +1095,15 @@ namespace Vault_Options
                     // and only the enabled flag is updated.
                     if (CkbEnablRevsnTblCtrl.Checked)
                     {
-                        var b = DGVRevTbl.Rows.Cast<DataGridViewRow>().Any(x => string.IsNullOrEmpty(x.Cells[0].Value.ToString().Trim()));
-                        if (b)
+                        var anyHeaderEmpty = DGVRevTbl.Rows.Cast<DataGridViewRow>().Any(x => string.IsNullOrEmpty(x.Cells[0].Value.ToString().Trim()));
+                        if (anyHeaderEmpty)
                         {
                             MessageBox.Show(resmanager.GetString("ColumnHeaderCannotBeEmpty"), resmanager.GetString(formtitle));
                             return;
                         }
 
-                        bool b1 = DGVRevTbl.Rows.Cast<DataGridViewRow>().Any(x => string.IsNullOrEmpty(x.Cells[1].Value.ToString()));
-                        if (b1)
+                        bool anyPropertyEmpty = DGVRevTbl.Rows.Cast<DataGridViewRow>().Any(x => string.IsNullOrEmpty(x.Cells[1].Value.ToString()));
+                        if (anyPropertyEmpty)
                         {
                             MessageBox.Show(resmanager.GetString("PleaseMapPropertyToColumnHeader"), resmanager.GetString(formtitle));
                             return;
@@ -1115,8 +1115,8 @@ namespace Vault_Options
                             foreach (DataGridViewRow r in DGVRevTbl.Rows)
                             {
                                 DataGridViewCell dgvcell = r.Cells[2];
-                                var id = dgvcell.Value;
-                                if (id == null || string.IsNullOrWhiteSpace(id.ToString()))
+                                var widthValue = dgvcell.Value;
+                                if (widthValue == null || string.IsNullOrWhiteSpace(widthValue.ToString()))
                                 {
                                     MessageBox.Show(resmanager.GetString("ColumnWidthCannotBeEmpty"), resmanager.GetString(formtitle));
                                     dgvcell.Value = "";
@@ -1129,7 +1129,7 @@ namespace Vault_Options
                                 else
                                 {
                                     double columnwidthval = 0;
-                                    if (double.TryParse(id.ToString(), out columnwidthval))
+                                    if (double.TryParse(widthValue.ToString(), out columnwidthval))
                                     {
                                         if (columnwidthval == 0)
                                         {
@@ -1156,7 +1156,7 @@ namespace Vault_Options
                             }
 
                             //Adding validation for revision mapping
-                            bool m = false;
+                            bool revisionMapped = false;
                             foreach (DataGridViewRow r in DGVRevTbl.Rows)
                             {
                                 DataGridViewComboBoxCell comboCell = r.Cells["ColVaultProps"] as DataGridViewComboBoxCell;
@@ -1170,13 +1170,13 @@ namespace Vault_Options
                                     // system name "revision" was found, no row can pass.
                                     if (serverrevisiondisplayname.ToLowerInvariant().Contains(comboCell.Value.ToString().ToLowerInvariant()))
                                     {
-                                        m = true;
+                                        revisionMapped = true;
                                         break;
                                     }
                                 }
                             }
 
-                            if (!m)
+                            if (!revisionMapped)
                             {
                                 MessageBox.Show(resmanager.GetString("MappingToTheVaultPropertyRevisionIsAPreRequisitePleaseEnsureAValidMappingIsInPlaceAndTryAgain"), resmanager.GetString(formtitle));
                                 return;
