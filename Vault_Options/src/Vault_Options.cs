@@ -343,7 +343,7 @@ namespace Vault_Options
                     // millimetres otherwise.
                     Settings acSet = CUtility.ReadData(acDoc);
                     double width = acSet.DrawingUnit == Settings.EnumUnitType.UnitInchDec ? fieldS.WidthInInches : fieldS.WidthInMm;
-                    int drpRowIndex = AddColmnInRvsnTbl(fieldS.Name, fieldS.Property, fieldS.Checked, width);
+                    AddColmnInRvsnTbl(fieldS.Name, fieldS.Property, fieldS.Checked, width);
                 }
 
                 CmbRvsn.SelectedItem = config.Contents.Revision;
@@ -1320,16 +1320,16 @@ namespace Vault_Options
             {
                 if ((DGVRevTbl.Rows[rowIndex].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowIndex].Cells["ColVaultProps"].Value.ToString() == string.Empty) || (DGVRevTbl.Rows[rowIndex].Cells["Col_Header"].Value != null && celvalue == string.Empty))
                 {
-                    ((Button)BtnMoveDown).Enabled = false;
-                    ((Button)BtnMoveUp).Enabled = false;
+                    BtnMoveDown.Enabled = false;
+                    BtnMoveUp.Enabled = false;
                 }
             }
             else
             {
                 if ((DGVRevTbl.Rows[rowIndex].Cells["ColVaultProps"].Value != null && celvalue == string.Empty) || (DGVRevTbl.Rows[rowIndex].Cells["Col_Header"].Value != null && DGVRevTbl.Rows[rowIndex].Cells["Col_Header"].Value.ToString() == string.Empty))
                 {
-                    ((Button)BtnMoveDown).Enabled = false;
-                    ((Button)BtnMoveUp).Enabled = false;
+                    BtnMoveDown.Enabled = false;
+                    BtnMoveUp.Enabled = false;
                 }
             }
 
@@ -1337,7 +1337,7 @@ namespace Vault_Options
             {
                 if (DGVRevTbl.Rows[rowIndex + 1].Cells["ColVaultProps"].Value != null && DGVRevTbl.Rows[rowIndex + 1].Cells["ColVaultProps"].Value.ToString() == string.Empty)
                 {
-                    ((Button)BtnMoveDown).Enabled = false;
+                    BtnMoveDown.Enabled = false;
                 }
             }
         }
