@@ -19,12 +19,11 @@ namespace VaultOpen
             {
                 resmanager = new VaultLocalization.ResManager();
             }
-            string local = VaultAPI_Interface.AutodeskVault.GetLocalWorkingFolder(connection, file.Parent.FullName);
+            string workingFolder = VaultAPI_Interface.AutodeskVault.GetLocalWorkingFolder(connection, file.Parent.FullName);
             // The file is always placed in the working folder mapped to its parent vault folder,
             // so every revision of one file shares this single local path.
-            string localPath = System.IO.Path.Combine(local, file.EntityName);
+            string localPath = System.IO.Path.Combine(workingFolder, file.EntityName);
             var acDocMgr = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager;
-            var activeDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
 
             // Check if the file is checked out and checked out on the same machine
             if (file.CheckedOutMachine == System.Environment.MachineName)
@@ -68,7 +67,7 @@ namespace VaultOpen
                 {
                     // An IOException usually means the drawing is still open in some program, so
                     // the user is told and nothing is downloaded.
-                    System.Windows.Forms.MessageBox.Show(resmanager.GetString("TheFileYouAreAttemptingToOpenAlreadyExistsAndCanNotBeOverwrittenThisFileMayCurrentlyBeOpenTryClosingAnyApplicationYouAreUsingToViewThisFileAndTryOpeningTheFileAgain"), ((Control)(Form.ActiveForm)).Text);
+                    System.Windows.Forms.MessageBox.Show(resmanager.GetString("TheFileYouAreAttemptingToOpenAlreadyExistsAndCanNotBeOverwrittenThisFileMayCurrentlyBeOpenTryClosingAnyApplicationYouAreUsingToViewThisFileAndTryOpeningTheFileAgain"), Form.ActiveForm.Text);
                     return;
                 }
             }
@@ -168,18 +167,18 @@ namespace VaultOpen
         public static void ExecuteForDiffRevision(FileIteration file, Connection connection, string ReqRevision)
         {
             // Gets Working Folder
-            string local = VaultAPI_Interface.AutodeskVault.GetLocalWorkingFolder(connection, file.Parent.FullName);
+            string workingFolder = VaultAPI_Interface.AutodeskVault.GetLocalWorkingFolder(connection, file.Parent.FullName);
             // Create Local Path
-            string localPath = System.IO.Path.Combine(local, file.EntityName);
+            string localPath = System.IO.Path.Combine(workingFolder, file.EntityName);
 
             // Gets All Revisions
-            Autodesk.Connectivity.WebServices.File[] VersionRevOfFiles = connection.WebServiceManager.DocumentService.GetFilesByMasterId(file.EntityMasterId);
+            Autodesk.Connectivity.WebServices.File[] allVersions = connection.WebServiceManager.DocumentService.GetFilesByMasterId(file.EntityMasterId);
 
             // Selects Revision Version Which Is Passed
-            var getverRevOfFiles = VersionRevOfFiles.Where(Ver => Ver.FileRev.Label == (ReqRevision));
+            var versionsOfRevision = allVersions.Where(Ver => Ver.FileRev.Label == (ReqRevision));
 
             // Select The Reqired Revision Which was passed. 
-            var ver = getverRevOfFiles.OrderByDescending(x => x.VerNum).First();
+            var ver = versionsOfRevision.OrderByDescending(x => x.VerNum).First();
 
             // Gets FileObject By The ID
             Autodesk.Connectivity.WebServices.File f = connection.WebServiceManager.DocumentService.GetFileById(ver.Id);
@@ -193,7 +192,6 @@ namespace VaultOpen
 
             // Open The File
             var acDocMgr = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager;
-            var activeDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
 
             FileAttributes currentFileAttributes = File.GetAttributes(localPath);
             currentFileAttributes = currentFileAttributes | FileAttributes.ReadOnly;
