@@ -70,7 +70,7 @@ namespace VaultOpen
         /// </summary>
         private string DoselectionFullPath = "";
         private VaultBrowserControl.Configuration initialConfig;
-        private Folder vaultenEntitiesFolder;
+        private Folder currentFolder;
         private bool doasprevious = false;
 
         #region Initlaization
@@ -193,44 +193,44 @@ namespace VaultOpen
             // paths.
             TreeFolder.PathSeparator = "\\";
             PopulateTreeView(this.TreeFolder, '/');
-            IEntity entsRes = null;
+            IEntity startFolder = null;
              FileIteration fileIter = null;
             var acadDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
             FileIteration ent = VaultAPI_Interface.AutodeskVault.getFileIteration(Path.GetDirectoryName(acadDoc.Name), Path.GetFileName(acadDoc.Name).Trim(), m_conn); 
             // Lastnode holds a tree node Name, a vault path ending in '/'. Blank means first use,
             // so the root is shown.
-            string s = VaultOpen.Properties.Settings.Default.Lastnode;
-            if (String.IsNullOrWhiteSpace(s))
+            string lastNodeName = VaultOpen.Properties.Settings.Default.Lastnode;
+            if (String.IsNullOrWhiteSpace(lastNodeName))
             {
                 TreeFolder.Nodes[0].Expand();
-                entsRes = m_conn.FolderManager.RootFolder;
+                startFolder = m_conn.FolderManager.RootFolder;
             }
             else
             {
 
                 try
                 {
-                    this.SelectNodeByPath(s);
-                    long id = VaultAPI_Interface.AutodeskVault.GetFolderByPath(m_conn, s).Id;
+                    this.SelectNodeByPath(lastNodeName);
+                    long id = VaultAPI_Interface.AutodeskVault.GetFolderByPath(m_conn, lastNodeName).Id;
                     Folder fFolder = m_conn.FolderManager.GetFoldersByIds(new long[] { id })[id];
-                    entsRes = fFolder;
+                    startFolder = fFolder;
                     long[] entityids = new long[] { id };
                     IEnumerable<long> folderIds = entityids.Cast<long>();
                     IDictionary<long, Folder> folders = m_conn.FolderManager.GetFoldersByIds(folderIds);
-                    vaultenEntitiesFolder = folders[id];
-                    IEnumerable<IEntity> children = m_conn.EntityOperations.GetBrowseChildren(vaultenEntitiesFolder, false);
-                    Dictionary<string, IEntity> fileFullPath = new Dictionary<string, IEntity>();
+                    currentFolder = folders[id];
+                    IEnumerable<IEntity> children = m_conn.EntityOperations.GetBrowseChildren(currentFolder, false);
+                    Dictionary<string, IEntity> filesByName = new Dictionary<string, IEntity>();
                     foreach (IEntity entry in children)
                     {
                         if (entry.EntityClass.Id.ToString().ToLowerInvariant() == "file")
                         {
                             // Add throws on a repeated entity name. The outer catch then falls
                             // back to the root folder.
-                            fileFullPath.Add(entry.EntityName, entry);
+                            filesByName.Add(entry.EntityName, entry);
 
                         }
                     }
-                    var keys = fileFullPath.Keys.ToList();
+                    var keys = filesByName.Keys.ToList();
                     keys.Sort();
                     try
                     {
@@ -238,21 +238,21 @@ namespace VaultOpen
                         // only its file name is matched. When it is absent, the alphabetically
                         // first file is focused. In an empty folder keys[0] throws and the outer
                         // catch falls back to the root.
-                        fileIter = (FileIteration)fileFullPath[Path.GetFileName(VaultOpen.Properties.Settings.Default.SelectedFile).Trim()];
+                        fileIter = (FileIteration)filesByName[Path.GetFileName(VaultOpen.Properties.Settings.Default.SelectedFile).Trim()];
                     }
                     catch
                     {
-                        fileIter = (FileIteration)fileFullPath[keys[0]];
+                        fileIter = (FileIteration)filesByName[keys[0]];
                     }
                 }
                 catch
                 {
                     TreeFolder.Nodes[0].Expand();
-                    entsRes = m_conn.FolderManager.RootFolder;
+                    startFolder = m_conn.FolderManager.RootFolder;
                 }
             }
 
-            m_model.Navigate(entsRes, NavigationContext.KeepExpandedPaths);
+            m_model.Navigate(startFolder, NavigationContext.KeepExpandedPaths);
             if (fileIter != null)
             {
                 m_model.SetFocusedContent(sender, fileIter);
@@ -317,9 +317,9 @@ namespace VaultOpen
                  subPathAgg = string.Empty;
                  Debug.Print(entry.Key);
 
-                 foreach (string path in entry.Key.Split(pathSeparator))
+                 foreach (string segment in entry.Key.Split(pathSeparator))
                  {
-                     subPathAgg += path + pathSeparator;
+                     subPathAgg += segment + pathSeparator;
                      Debug.Print(subPathAgg);
                     TreeNode[] nodes = treeView.Nodes.Find(subPathAgg, true);
                     if (nodes.Length == 0)
@@ -331,12 +331,12 @@ namespace VaultOpen
                          // child keeps the child's tag.
                          if (lastNode == null)
                          {
-                             lastNode = treeView.Nodes.Add(subPathAgg, path);
+                             lastNode = treeView.Nodes.Add(subPathAgg, segment);
                          }
                          else
                          {
 
-                             lastNode = lastNode.Nodes.Add(subPathAgg, path);
+                             lastNode = lastNode.Nodes.Add(subPathAgg, segment);
                              lastNode.Tag = entry.Value;
                          }
                      }
@@ -360,21 +360,21 @@ namespace VaultOpen
             {
                 subPathAgg = string.Empty;
 
-                foreach (string path in entry.Key.Split(pathSeparator))
+                foreach (string segment in entry.Key.Split(pathSeparator))
                 {
-                    subPathAgg += path + pathSeparator;
+                    subPathAgg += segment + pathSeparator;
                     Debug.Print(subPathAgg);
                     TreeNode[] nodes = treeView.Nodes.Find(subPathAgg, true);
                     if (nodes.Length == 0)
                     {
                         if (lastNode == null)
                         {
-                            lastNode = treeView.Nodes.Add(subPathAgg, path);
+                            lastNode = treeView.Nodes.Add(subPathAgg, segment);
                         }
                         else
                         {
 
-                            lastNode = lastNode.Nodes.Add(subPathAgg, path);
+                            lastNode = lastNode.Nodes.Add(subPathAgg, segment);
                             lastNode.Tag = entry.Value;
                         }
                     }
@@ -398,10 +398,10 @@ namespace VaultOpen
                 {
                     Graphics graphics = CurrentForm.CreateGraphics();
 
-                    double DPI = graphics.DpiX / 96d;
+                    double dpiScale = graphics.DpiX / 96d;
                     graphics.Dispose();
 
-                    return Convert.ToInt32(Value * DPI);
+                    return Convert.ToInt32(Value * dpiScale);
                 }
                 return Value;
             }
@@ -436,8 +436,8 @@ namespace VaultOpen
                 bool boolFavVal = false;
                 if (e.Node.Tag != null)
                 {
-                    string[] strFavNodes = e.Node.Tag.ToString().Split('^');
-                    if (strFavNodes[0].ToLowerInvariant() == "true")
+                    string[] tagFields = e.Node.Tag.ToString().Split('^');
+                    if (tagFields[0].ToLowerInvariant() == "true")
                     {
                         boolFavVal = true;
                     }
@@ -447,45 +447,45 @@ namespace VaultOpen
                 // makes Contains use object.Equals, which still matches a string Tag by value.
                 if (e.Node.Nodes.Count > 0 || ((IEnumerable<object>)NodesWhoHasChildNodes).Contains(e.Node.Tag))
                 {
-                    Point point = new Point(rect.Location.X - ChangeDimValueAccordingToDPI(1, this), rect.Location.Y + ChangeDimValueAccordingToDPI(5, this));
+                    Point glyphPoint = new Point(rect.Location.X - ChangeDimValueAccordingToDPI(1, this), rect.Location.Y + ChangeDimValueAccordingToDPI(5, this));
 
-                    Image image = null;
+                    Image glyphImage = null;
                     // Nodes whose bounds start at x = 0 get no glyph, icon or text at all.
                     if (e.Node.Bounds.X.ToString() != "0")
                     {
                         if (e.Node.IsExpanded)
-                        { image = Properties.Resources.collapse_16; }
+                        { glyphImage = Properties.Resources.collapse_16; }
                         else
-                        { image = Properties.Resources.Expand; }
-                        if (image == null)
+                        { glyphImage = Properties.Resources.Expand; }
+                        if (glyphImage == null)
                             return;
-                        Graphics g = Graphics.FromImage(image);
+                        Graphics g = Graphics.FromImage(glyphImage);
 
                         var hdc = g.GetHdc();
 
                         g.ReleaseHdc();
                         g.Dispose();
-                        e.Graphics.DrawImage(image, point);
-                        Point point2 = new Point(rect.Location.X + ChangeDimValueAccordingToDPI(17, this), rect.Location.Y + ChangeDimValueAccordingToDPI(2, this));
+                        e.Graphics.DrawImage(glyphImage, glyphPoint);
+                        Point iconPoint = new Point(rect.Location.X + ChangeDimValueAccordingToDPI(17, this), rect.Location.Y + ChangeDimValueAccordingToDPI(2, this));
 
-                        Image image1;
+                        Image folderIcon;
                         if (boolFavVal)
                         {
-                            image1 = Properties.Resources.Library5;
+                            folderIcon = Properties.Resources.Library5;
                         }
                         else
                         {
-                            image1 = Properties.Resources.Closed_standing_folder_64_32_24_16;
+                            folderIcon = Properties.Resources.Closed_standing_folder_64_32_24_16;
                         }
-                        if (image1 == null)
+                        if (folderIcon == null)
                             return;
-                        g = Graphics.FromImage(image1);
+                        g = Graphics.FromImage(folderIcon);
 
                         hdc = g.GetHdc();
 
                         g.ReleaseHdc();
                         g.Dispose();
-                        e.Graphics.DrawImage(image1, point2);
+                        e.Graphics.DrawImage(folderIcon, iconPoint);
                         Font font = e.Node.NodeFont;
                         if (font == null) font = TreeFolder.Font;
                         Brush brush = SystemBrushes.WindowText;
@@ -505,18 +505,18 @@ namespace VaultOpen
                     if (e.Node.Bounds.X.ToString() != "0")
                     {
 
-                        Point point2 = new Point(rect.Location.X + ChangeDimValueAccordingToDPI(17, this), rect.Location.Y + ChangeDimValueAccordingToDPI(2, this));
+                        Point iconPoint = new Point(rect.Location.X + ChangeDimValueAccordingToDPI(17, this), rect.Location.Y + ChangeDimValueAccordingToDPI(2, this));
 
-                        Image image1;
+                        Image folderIcon;
                         if (boolFavVal)
                         {
-                            image1 = Properties.Resources.Library5;
+                            folderIcon = Properties.Resources.Library5;
                         }
                         else
                         {
-                            image1 = image1 = Properties.Resources.Closed_standing_folder_64_32_24_16;
+                            folderIcon = folderIcon = Properties.Resources.Closed_standing_folder_64_32_24_16;
                         }
-                        e.Graphics.DrawImage(image1, point2);
+                        e.Graphics.DrawImage(folderIcon, iconPoint);
                         Font font = e.Node.NodeFont;
                         if (font == null) font = TreeFolder.Font;
                         Brush brush = SystemBrushes.WindowText;
@@ -539,8 +539,8 @@ namespace VaultOpen
                 // Node tags have the form "flag^id". Field 0 equal to "true" (any case) draws the
                 // favourite icon, and field 1 must parse as a long folder id. A tag without '^' or
                 // with a non-numeric id throws here.
-                string[] strFavNodes = e.Node.Tag.ToString().Split('^');
-                long id = long.Parse(strFavNodes[1]);
+                string[] tagFields = e.Node.Tag.ToString().Split('^');
+                long id = long.Parse(tagFields[1]);
                 // Children of a folder are fetched once per id. Id 1 is seeded in OpenVault_Shown,
                 // so clicks on that node never fetch.
                 if (!clickednodes.Contains(id))
@@ -577,7 +577,7 @@ namespace VaultOpen
 
 
 
-            bool bool_IsSelectProp = e.Node.IsSelected;
+            bool wasSelected = e.Node.IsSelected;
             if (e.Button == MouseButtons.Left)
             {
                 // This is the expand-glyph hit zone: 13 px right of the node's left edge, scaled
@@ -593,7 +593,7 @@ namespace VaultOpen
                             e.Node.Collapse();
                             // A collapse that moves the selection onto this node, when it was not
                             // selected before, reloads the grid for it in collapse mode.
-                            if (e.Node.IsSelected && !bool_IsSelectProp)
+                            if (e.Node.IsSelected && !wasSelected)
                                 PopulateBrowserNew(e.Node.Name, sender, true);
                         }
                         else
@@ -608,7 +608,7 @@ namespace VaultOpen
                     if (!CheckMethodInStackFrame("SelectNodeByPath"))
                     {
 
-                        if (!bool_IsSelectProp)
+                        if (!wasSelected)
                         {
                             PopulateBrowserNew(e.Node.Name, sender, false);
 
@@ -648,7 +648,7 @@ namespace VaultOpen
         {
             navigateBack_toolStripButton.Enabled = m_model.CanMoveBack;
             navigateUp_toolStripButton.Enabled = m_model.CanMoveUp;
-            List<string> temppath = null;
+            List<string> pathParts = null;
             var path = string.Empty;
             try
             {
@@ -694,10 +694,10 @@ namespace VaultOpen
                 // Keeps the tree in step with the grid. SelectNodeByPath expands and selects the
                 // node for the model's current parent folder, loading missing children on the way.
                 path = ((Folder)m_model.Parent).FullName;
-                temppath = path.Split('/').ToList();
+                pathParts = path.Split('/').ToList();
 
                 TreeNode currnode = new TreeNode();
-                if (temppath != null && temppath.Count() > 0)
+                if (pathParts != null && pathParts.Count() > 0)
                 {
 
                     this.SelectNodeByPath(path);
@@ -754,7 +754,7 @@ namespace VaultOpen
         {
             try
             {
-                if (vaultenEntitiesFolder != null)
+                if (currentFolder != null)
                 {
                     // Cycles to the next layout. For example, with 3 layouts index 2 wraps to 0,
                     // and a current layout not in the list (IndexOf −1) also gives 0. With no
@@ -779,7 +779,7 @@ namespace VaultOpen
         }
         private void switchViewDropdown_itemClick(object sender, EventArgs e)
         {
-            if (vaultenEntitiesFolder != null)
+            if (currentFolder != null)
             {
                 ToolStripMenuItem item = sender as ToolStripMenuItem;
 
@@ -853,8 +853,8 @@ namespace VaultOpen
 
         private void UpdateAssociationsTreeView()
         {
-            FileIteration unappedFile = m_model.SelectedContent.FirstOrDefault() as FileIteration;
-            if (unappedFile == null)
+            FileIteration selectedFile = m_model.SelectedContent.FirstOrDefault() as FileIteration;
+            if (selectedFile == null)
             {
                 revisionsDropdownControl1.Clear();
                 btnOpen.Enabled = false;
@@ -863,10 +863,10 @@ namespace VaultOpen
             else
             {
                 btnOpen.Enabled = true;
-                revisionsDropdownControl1.LoadRevisions(m_conn, unappedFile, true, true);
+                revisionsDropdownControl1.LoadRevisions(m_conn, selectedFile, true, true);
                 // Asks for dependency children of the selected iteration, recursively, including
                 // hidden ones, and no parents. The results are grouped by parent file id below.
-                FileAssocArray[] allAssociationsByFile = this.m_conn.WebServiceManager.DocumentService.GetFileAssociationsByIds(new long[] { unappedFile.EntityIterationId },
+                FileAssocArray[] allAssociationsByFile = this.m_conn.WebServiceManager.DocumentService.GetFileAssociationsByIds(new long[] { selectedFile.EntityIterationId },
                     FileAssociationTypeEnum.None, false, FileAssociationTypeEnum.Dependency, true, false, true);
 
                 if (allAssociationsByFile != null && allAssociationsByFile.Length > 0 && allAssociationsByFile[0].FileAssocs != null &&
@@ -878,27 +878,27 @@ namespace VaultOpen
                     foreach (FileAssoc association in fileAssocs)
                     {
 
-                        Autodesk.Connectivity.WebServices.File associatedFile = association.ParFile;
-                        if (associationsByFile.ContainsKey(associatedFile.Id))
+                        Autodesk.Connectivity.WebServices.File parentFile = association.ParFile;
+                        if (associationsByFile.ContainsKey(parentFile.Id))
                         {
-                            List<FileIteration> AssociationList = associationsByFile[associatedFile.Id];
+                            List<FileIteration> AssociationList = associationsByFile[parentFile.Id];
                             AssociationList.Add(new FileIteration(m_conn, association.CldFile));
                         }
                         else
                         {
                             List<FileIteration> AssociationList = new List<FileIteration>();
                             AssociationList.Add(new FileIteration(m_conn, association.CldFile));
-                            associationsByFile.Add(associatedFile.Id, AssociationList);
+                            associationsByFile.Add(parentFile.Id, AssociationList);
                         }
                     }
 
 
 
 
-                    if (associationsByFile.ContainsKey(unappedFile.EntityIterationId))
+                    if (associationsByFile.ContainsKey(selectedFile.EntityIterationId))
                     {
-                        TreeNode parentNode = new TreeNode(unappedFile.EntityName);
-                        parentNode.Tag = unappedFile;
+                        TreeNode parentNode = new TreeNode(selectedFile.EntityName);
+                        parentNode.Tag = selectedFile;
                         this.AddChildAssociation(parentNode, associationsByFile);
 
 
@@ -946,13 +946,13 @@ namespace VaultOpen
         {
             try
             {
-                Autodesk.Connectivity.WebServices.Folder ents = m_conn.WebServiceManager.DocumentService.GetFolderByPath(Path);
+                Autodesk.Connectivity.WebServices.Folder wsFolder = m_conn.WebServiceManager.DocumentService.GetFolderByPath(Path);
 
-                long[] entityids = new long[] { ents.Id };
+                long[] entityids = new long[] { wsFolder.Id };
                 IEnumerable<long> folderIds = entityids.Cast<long>();
                 IDictionary<long, Folder> folders = m_conn.FolderManager.GetFoldersByIds(folderIds);
-                vaultenEntitiesFolder = folders[ents.Id];
-                IEnumerable<IEntity> allchilds = m_conn.EntityOperations.GetBrowseChildren(vaultenEntitiesFolder, false);
+                currentFolder = folders[wsFolder.Id];
+                IEnumerable<IEntity> allchilds = m_conn.EntityOperations.GetBrowseChildren(currentFolder, false);
                 List<IEntity> entitylist = new List<IEntity>();
                 List<IEntity> children = new List<IEntity>(allchilds);
                 if (children.Count == 0)
@@ -979,7 +979,7 @@ namespace VaultOpen
                     string bookMark = string.Empty;
                     Autodesk.Connectivity.WebServices.SrchStatus status = null;
                     Autodesk.Connectivity.WebServices.File[] files = m_conn.WebServiceManager.DocumentService.FindFilesBySearchConditions
-                        (SrchConds, null, new long[] { vaultenEntitiesFolder.Id }, true, true, ref bookMark, out status);
+                        (SrchConds, null, new long[] { currentFolder.Id }, true, true, ref bookMark, out status);
                     foreach (IEntity entry in allchilds)
                     {
 
@@ -993,11 +993,11 @@ namespace VaultOpen
 
                         }
                     }
-                    var distinctChildren = entitylist.AsEnumerable();
+                    var filteredChildren = entitylist.AsEnumerable();
 
-                    if (distinctChildren.Count() > 0)
+                    if (filteredChildren.Count() > 0)
                     {
-                        m_model.SetSelectedContent(sender, distinctChildren);
+                        m_model.SetSelectedContent(sender, filteredChildren);
 
                     }
                     m_model.Clear();
@@ -1011,7 +1011,7 @@ namespace VaultOpen
                     }
                     m_model.Clear();
                     m_model.AddEntitiesToContent(allchilds);
-                    m_model.Navigate(vaultenEntitiesFolder, NavigationContext.KeepExpandedPaths);
+                    m_model.Navigate(currentFolder, NavigationContext.KeepExpandedPaths);
 
                 }
                 // Restore View setting
@@ -1031,13 +1031,13 @@ namespace VaultOpen
         {
             try
             {
-                Autodesk.Connectivity.WebServices.Folder ents = m_conn.WebServiceManager.DocumentService.GetFolderByPath(Path);
+                Autodesk.Connectivity.WebServices.Folder wsFolder = m_conn.WebServiceManager.DocumentService.GetFolderByPath(Path);
 
-                long[] entityids = new long[] { ents.Id };
+                long[] entityids = new long[] { wsFolder.Id };
                 IEnumerable<long> folderIds = entityids.Cast<long>();
                 IDictionary<long, Folder> folders = m_conn.FolderManager.GetFoldersByIds(folderIds);
-                vaultenEntitiesFolder = folders[ents.Id];
-                IEnumerable<IEntity> allchilds = m_conn.EntityOperations.GetBrowseChildren(vaultenEntitiesFolder, false);
+                currentFolder = folders[wsFolder.Id];
+                IEnumerable<IEntity> allchilds = m_conn.EntityOperations.GetBrowseChildren(currentFolder, false);
                 List<IEntity> entitylist = new List<IEntity>();
                 // An empty folder shows the "no items" text for both loading and empty states.
                 if (allchilds.Count() == 0)
@@ -1070,15 +1070,15 @@ namespace VaultOpen
                             entitylist.Add(entry);
                         }
                     }
-                    var distinctChildren = entitylist.AsEnumerable();
+                    var filteredChildren = entitylist.AsEnumerable();
 
-                    if (distinctChildren.Count() > 0)
+                    if (filteredChildren.Count() > 0)
                     {
-                        m_model.SetSelectedContent(sender, distinctChildren);
+                        m_model.SetSelectedContent(sender, filteredChildren);
 
                     }
 
-                    m_model.Navigate(vaultenEntitiesFolder, NavigationContext.NewContext);
+                    m_model.Navigate(currentFolder, NavigationContext.NewContext);
                     m_model.Clear();
 
                     m_model.AddEntitiesToContent(entitylist);
@@ -1086,7 +1086,7 @@ namespace VaultOpen
 
                     m_model.NavigationPath.Append(entitylist[0]);
 
-                    m_model.Update(distinctChildren);
+                    m_model.Update(filteredChildren);
                     UpdateAssociationsTreeView();
                 }
                 else
@@ -1102,7 +1102,7 @@ namespace VaultOpen
                    bool isexpanded = true;
                     if (isexpanded ==true)
                     {
-                        m_model.Navigate(vaultenEntitiesFolder, NavigationContext.KeepExpandedPaths);
+                        m_model.Navigate(currentFolder, NavigationContext.KeepExpandedPaths);
                     }
                     if (iscollapsed)
                     {
@@ -1123,13 +1123,13 @@ namespace VaultOpen
             {
                 vaultBrowserControl1.OptionsBehavior.LoadingMessage = resmanager.GetString("ThereAreNoItemsToShowInThisView");
 
-                Autodesk.Connectivity.WebServices.Folder ents = m_conn.WebServiceManager.DocumentService.GetFolderByPath(Path);
+                Autodesk.Connectivity.WebServices.Folder wsFolder = m_conn.WebServiceManager.DocumentService.GetFolderByPath(Path);
 
-                long[] entityids = new long[] { ents.Id };
+                long[] entityids = new long[] { wsFolder.Id };
                 IEnumerable<long> folderIds = entityids.Cast<long>();
                 IDictionary<long, Folder> folders = m_conn.FolderManager.GetFoldersByIds(folderIds);
-                vaultenEntitiesFolder = folders[ents.Id];
-                m_model.Navigate(vaultenEntitiesFolder, NavigationContext.KeepExpandedPaths);
+                currentFolder = folders[wsFolder.Id];
+                m_model.Navigate(currentFolder, NavigationContext.KeepExpandedPaths);
             }
             catch (Exception ex)
             {
