@@ -196,7 +196,7 @@ namespace VaultOpen
             IEntity startFolder = null;
              FileIteration fileIter = null;
             var acadDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            FileIteration ent = VaultAPI_Interface.AutodeskVault.getFileIteration(Path.GetDirectoryName(acadDoc.Name), Path.GetFileName(acadDoc.Name).Trim(), m_conn); 
+            VaultAPI_Interface.AutodeskVault.getFileIteration(Path.GetDirectoryName(acadDoc.Name), Path.GetFileName(acadDoc.Name).Trim(), m_conn); 
             // Lastnode holds a tree node Name, a vault path ending in '/'. Blank means first use,
             // so the root is shown.
             string lastNodeName = VaultOpen.Properties.Settings.Default.Lastnode;
@@ -212,10 +212,9 @@ namespace VaultOpen
                 {
                     this.SelectNodeByPath(lastNodeName);
                     long id = VaultAPI_Interface.AutodeskVault.GetFolderByPath(m_conn, lastNodeName).Id;
-                    Folder fFolder = m_conn.FolderManager.GetFoldersByIds(new long[] { id })[id];
-                    startFolder = fFolder;
+                    startFolder = m_conn.FolderManager.GetFoldersByIds(new long[] { id })[id];
                     long[] entityids = new long[] { id };
-                    IEnumerable<long> folderIds = entityids.Cast<long>();
+                    IEnumerable<long> folderIds = entityids;
                     IDictionary<long, Folder> folders = m_conn.FolderManager.GetFoldersByIds(folderIds);
                     currentFolder = folders[id];
                     IEnumerable<IEntity> children = m_conn.EntityOperations.GetBrowseChildren(currentFolder, false);
@@ -427,7 +426,6 @@ namespace VaultOpen
                 {
                     rect.Width += ChangeDimValueAccordingToDPI(10, this);
                     rect.X += ChangeDimValueAccordingToDPI(35, this);
-                    var add = rect.Left;
                     SolidBrush br = new SolidBrush(Color.LightSkyBlue);
                     e.Graphics.FillRectangle(br, rect);
                     br.Dispose();
@@ -461,7 +459,7 @@ namespace VaultOpen
                             return;
                         Graphics g = Graphics.FromImage(glyphImage);
 
-                        var hdc = g.GetHdc();
+                        g.GetHdc();
 
                         g.ReleaseHdc();
                         g.Dispose();
@@ -481,7 +479,7 @@ namespace VaultOpen
                             return;
                         g = Graphics.FromImage(folderIcon);
 
-                        hdc = g.GetHdc();
+                        g.GetHdc();
 
                         g.ReleaseHdc();
                         g.Dispose();
@@ -489,7 +487,6 @@ namespace VaultOpen
                         Font font = e.Node.NodeFont;
                         if (font == null) font = TreeFolder.Font;
                         Brush brush = SystemBrushes.WindowText;
-                        Color color = Color.Red;
 
 
                         Rectangle rectan = rect;
@@ -526,7 +523,7 @@ namespace VaultOpen
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -628,7 +625,6 @@ namespace VaultOpen
 
         private void m_model_SelectedContentChanged(object sender, SelectionChangedEventArgs e)
         {
-            bool rootNavigation = false;
             List<string> strCollSelectedEntities = new List<string>();
 
             if (m_model.SelectedContent.FirstOrDefault() != null)
@@ -696,7 +692,6 @@ namespace VaultOpen
                 path = ((Folder)m_model.Parent).FullName;
                 pathParts = path.Split('/').ToList();
 
-                TreeNode currnode = new TreeNode();
                 if (pathParts != null && pathParts.Count() > 0)
                 {
 
@@ -949,7 +944,7 @@ namespace VaultOpen
                 Autodesk.Connectivity.WebServices.Folder wsFolder = m_conn.WebServiceManager.DocumentService.GetFolderByPath(Path);
 
                 long[] entityids = new long[] { wsFolder.Id };
-                IEnumerable<long> folderIds = entityids.Cast<long>();
+                IEnumerable<long> folderIds = entityids;
                 IDictionary<long, Folder> folders = m_conn.FolderManager.GetFoldersByIds(folderIds);
                 currentFolder = folders[wsFolder.Id];
                 IEnumerable<IEntity> allchilds = m_conn.EntityOperations.GetBrowseChildren(currentFolder, false);
@@ -969,7 +964,7 @@ namespace VaultOpen
                 // folders are dropped from the grid.
                 if (chkObselete.Checked)
                 {
-                    PropDef[] _filePropDefs = this.m_conn.WebServiceManager.PropertyService.GetPropertyDefinitionsByEntityClassId("FILE");
+                    this.m_conn.WebServiceManager.PropertyService.GetPropertyDefinitionsByEntityClassId("FILE");
                     SrchCond[] SrchConds = new SrchCond[1];
                     SrchConds[0] = new SrchCond();
                     SrchConds[0].PropDefId = 54;
@@ -978,7 +973,7 @@ namespace VaultOpen
                     SrchConds[0].SrchOper = 2;
                     string bookMark = string.Empty;
                     Autodesk.Connectivity.WebServices.SrchStatus status = null;
-                    Autodesk.Connectivity.WebServices.File[] files = m_conn.WebServiceManager.DocumentService.FindFilesBySearchConditions
+                    m_conn.WebServiceManager.DocumentService.FindFilesBySearchConditions
                         (SrchConds, null, new long[] { currentFolder.Id }, true, true, ref bookMark, out status);
                     foreach (IEntity entry in allchilds)
                     {
@@ -1018,7 +1013,7 @@ namespace VaultOpen
                 vaultBrowserControl1.SetDataSource(initialConfig, m_model);
                 vaultNavigationPathComboboxControl1.SetDataSource(m_conn, m_model);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 throw;
             }
@@ -1034,7 +1029,7 @@ namespace VaultOpen
                 Autodesk.Connectivity.WebServices.Folder wsFolder = m_conn.WebServiceManager.DocumentService.GetFolderByPath(Path);
 
                 long[] entityids = new long[] { wsFolder.Id };
-                IEnumerable<long> folderIds = entityids.Cast<long>();
+                IEnumerable<long> folderIds = entityids;
                 IDictionary<long, Folder> folders = m_conn.FolderManager.GetFoldersByIds(folderIds);
                 currentFolder = folders[wsFolder.Id];
                 IEnumerable<IEntity> allchilds = m_conn.EntityOperations.GetBrowseChildren(currentFolder, false);
@@ -1112,7 +1107,7 @@ namespace VaultOpen
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 throw;
             }
@@ -1126,12 +1121,12 @@ namespace VaultOpen
                 Autodesk.Connectivity.WebServices.Folder wsFolder = m_conn.WebServiceManager.DocumentService.GetFolderByPath(Path);
 
                 long[] entityids = new long[] { wsFolder.Id };
-                IEnumerable<long> folderIds = entityids.Cast<long>();
+                IEnumerable<long> folderIds = entityids;
                 IDictionary<long, Folder> folders = m_conn.FolderManager.GetFoldersByIds(folderIds);
                 currentFolder = folders[wsFolder.Id];
                 m_model.Navigate(currentFolder, NavigationContext.KeepExpandedPaths);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 throw;
             }
