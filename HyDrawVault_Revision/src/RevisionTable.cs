@@ -84,9 +84,9 @@ namespace HyDrawVault_Revision
             {
                 try
                 { streamReader = new StreamReader(util.LocalSettingsPath + util.ConfigName); }
-                catch (Exception e1)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(e1.Message, resmanager.GetString("RevisionTable"));
+                    MessageBox.Show(ex.Message, resmanager.GetString("RevisionTable"));
                     return null;
                 }
             }
@@ -94,16 +94,16 @@ namespace HyDrawVault_Revision
             {
                 deSerializedConfig = (HyDrawVault_utility.utility.VaultConfig)xmlSer.Deserialize(streamReader);
             }
-            catch (InvalidOperationException e2)
+            catch (InvalidOperationException ex)
             {
                 // XmlSerializer wraps parse errors in InvalidOperationException, so the inner
                 // exception holds the useful text.
-                MessageBox.Show(e2.InnerException.Message, resmanager.GetString("RevisionTable"));
+                MessageBox.Show(ex.InnerException.Message, resmanager.GetString("RevisionTable"));
                 return null;
             }
-            catch (Exception e3)
+            catch (Exception ex)
             {
-                MessageBox.Show(e3.Message, resmanager.GetString("RevisionTable"));
+                MessageBox.Show(ex.Message, resmanager.GetString("RevisionTable"));
                 return null;
             }
             finally
@@ -132,7 +132,7 @@ namespace HyDrawVault_Revision
                 // carries that label is removed, not just one row.
                 if (oconfig.OmitIntialRow)
                 {
-                    var tmp = revisionfileobject.Where(Ver1 => Ver1.FileRev.Label != RevisionListforomit[0]);
+                    var tmp = revisionfileobject.Where(Ver => Ver.FileRev.Label != RevisionListforomit[0]);
                     revisionfileobject = tmp.ToList();
                 }
             }
@@ -238,9 +238,9 @@ namespace HyDrawVault_Revision
                                 // Low precedence keeps the longest label in the run. OrderBy is
                                 // stable, so on equal lengths the later label wins. For example,
                                 // "C16", "C16.2" and "C16.2.1" give "C16.2.1".
-                                var largesttextlength = filteredprecedencerevisionList.OrderBy(ele => ele.Length);
+                                var orderedByLength = filteredprecedencerevisionList.OrderBy(ele => ele.Length);
 
-                                onlytoshowrevlist.Add(largesttextlength.Last());
+                                onlytoshowrevlist.Add(orderedByLength.Last());
                                 filteredprecedencerevisionList.Clear();
                             }
                             else
@@ -292,8 +292,8 @@ namespace HyDrawVault_Revision
                         else if (!IshigherPrecedenceSelected && filteredprecedencerevisionList.Count() > 0)
                         {
                             filteredprecedencerevisionList.Add(revisionlistafterleveloffilters[revrowstartindex]);
-                            var largesttextlength = filteredprecedencerevisionList.OrderBy(ele => ele.Length);
-                            onlytoshowrevlist.Add(largesttextlength.Last());
+                            var orderedByLength = filteredprecedencerevisionList.OrderBy(ele => ele.Length);
+                            onlytoshowrevlist.Add(orderedByLength.Last());
                             filteredprecedencerevisionList.Clear();
                             continue;
                         }
@@ -320,10 +320,10 @@ namespace HyDrawVault_Revision
                 // follows the order of the labels, not the original file order.
                 foreach (string ver in onlytoshowrevlist)
                 {
-                    var list = filteredrevisionfileobject.Where(Ver => Ver.FileRev.Label == ver);
-                    if (list != null && list.Count() >= 1)
+                    var filesWithLabel = filteredrevisionfileobject.Where(Ver => Ver.FileRev.Label == ver);
+                    if (filesWithLabel != null && filesWithLabel.Count() >= 1)
                     {
-                        toshowfilerevisionobj.AddRange(list);
+                        toshowfilerevisionobj.AddRange(filesWithLabel);
                     }
                 }
             }
@@ -393,17 +393,17 @@ namespace HyDrawVault_Revision
             HyDrawVault_utility.utility.VaultConfig oconfig = GetConfig();
             // The content flags are derived by comparing the configured text with the localized
             // word for "First". Any other value, such as "Last", makes the flag false.
-            bool IsVersionContentSelected = (oconfig.Contents.Revision.ToLowerInvariant() == resmanager.GetString("First").ToLowerInvariant()) ? true : false;
-            bool IsRevisionContentSelected = (oconfig.Contents.Version.ToLowerInvariant() == resmanager.GetString("First").ToLowerInvariant()) ? true : false;
+            bool IsFirstRevisionSelected = (oconfig.Contents.Revision.ToLowerInvariant() == resmanager.GetString("First").ToLowerInvariant()) ? true : false;
+            bool IsFirstVersionSelected = (oconfig.Contents.Version.ToLowerInvariant() == resmanager.GetString("First").ToLowerInvariant()) ? true : false;
             List<string> Listofrevisionlables = GetListOfRevisionsFromFiles(revisionfileobject);
             // final list of list to be returned as output
             List<File> finalRevisionlistinContent = new List<File>();
             foreach (string rev in Listofrevisionlables)
             {
-                var temp_list = revisionfileobject.Where(Ver => Ver.FileRev.Label == rev);
-                if (temp_list != null && temp_list.Count() >= 1)
+                var filesWithLabel = revisionfileobject.Where(Ver => Ver.FileRev.Label == rev);
+                if (filesWithLabel != null && filesWithLabel.Count() >= 1)
                 {
-                    var file = GetFileFromRevisionAndVersionForContent(temp_list.ToList(), IsRevisionContentSelected, IsVersionContentSelected, localiziedReleasedName);
+                    var file = GetFileFromRevisionAndVersionForContent(filesWithLabel.ToList(), IsFirstVersionSelected, IsFirstRevisionSelected, localiziedReleasedName);
                     finalRevisionlistinContent.Add(file);
                 }
             }
@@ -643,8 +643,8 @@ namespace HyDrawVault_Revision
                                     // 1001 can be attached. The record is added in its own
                                     // transaction, which commits before this one.
                                     AddRegAppTableRecord("HYDRAWVAULTREVISIONTABLE", doc);
-                                    ResultBuffer egests = new ResultBuffer(new TypedValue(1001, "HYDRAWVAULTREVISIONTABLE"));
-                                    br.XData = egests;
+                                    ResultBuffer xdata = new ResultBuffer(new TypedValue(1001, "HYDRAWVAULTREVISIONTABLE"));
+                                    br.XData = xdata;
                                     ms.AppendEntity(br);
                                     tr.AddNewlyCreatedDBObject(br, true);
                                     break;
@@ -665,15 +665,15 @@ namespace HyDrawVault_Revision
                     BlockTableRecord ms = (BlockTableRecord)tr.GetObject(blkTable[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
                     BlockReference br = new BlockReference(ppr.Value, btrId);
                     AddRegAppTableRecord("HYDRAWVAULTREVISIONTABLE", doc);
-                    ResultBuffer egests = new ResultBuffer(new TypedValue(1001, "HYDRAWVAULTREVISIONTABLE"));
-                    br.XData = egests;
+                    ResultBuffer xdata = new ResultBuffer(new TypedValue(1001, "HYDRAWVAULTREVISIONTABLE"));
+                    br.XData = xdata;
                     ms.AppendEntity(br);
                     tr.AddNewlyCreatedDBObject(br, true);
                 }
                 tr.Commit();
             }
         }
-        void UpdateTableStyleProperties(ref TableStyle acTableStyle, TextStyleTable txtTbl1)
+        void UpdateTableStyleProperties(ref TableStyle acTableStyle, TextStyleTable txtTbl)
         {
             // The defaults are in millimetres, 2.5 for text height. Feet-inch drawings use 0.065
             // instead.
@@ -686,18 +686,18 @@ namespace HyDrawVault_Revision
             acTableStyle.SetTextHeight(textHeight, RowType.HeaderRow);
             try
             {
-                acTableStyle.SetTextStyle(txtTbl1["roman"], RowType.DataRow);
-                acTableStyle.SetTextStyle(txtTbl1["roman"], RowType.TitleRow);
-                acTableStyle.SetTextStyle(txtTbl1["roman"], RowType.HeaderRow);
+                acTableStyle.SetTextStyle(txtTbl["roman"], RowType.DataRow);
+                acTableStyle.SetTextStyle(txtTbl["roman"], RowType.TitleRow);
+                acTableStyle.SetTextStyle(txtTbl["roman"], RowType.HeaderRow);
             }
             catch (Exception)
             {
                 // If the "roman" text style is missing, the indexer throws. The style is then
                 // created in a separate, committed transaction and the lookup is tried again.
                 AddRomanTextstyle();
-                acTableStyle.SetTextStyle(txtTbl1["roman"], RowType.DataRow);
-                acTableStyle.SetTextStyle(txtTbl1["roman"], RowType.TitleRow);
-                acTableStyle.SetTextStyle(txtTbl1["roman"], RowType.HeaderRow);
+                acTableStyle.SetTextStyle(txtTbl["roman"], RowType.DataRow);
+                acTableStyle.SetTextStyle(txtTbl["roman"], RowType.TitleRow);
+                acTableStyle.SetTextStyle(txtTbl["roman"], RowType.HeaderRow);
             }
         }
         void AddRomanTextstyle()
@@ -708,19 +708,19 @@ namespace HyDrawVault_Revision
             Transaction tr = doc.TransactionManager.StartTransaction();
             TextStyleTable tt = (TextStyleTable)tr.GetObject(db.TextStyleTableId, OpenMode.ForWrite);
             // The style uses the romans.shx font and becomes the drawing's current text style.
-            TextStyleTableRecord dim = new TextStyleTableRecord();
-            dim.Name = "roman";
-            tt.Add(dim);
-            dim.FileName = "romans.shx";
-            dim.PriorSize = 0.2;
-            dim.ObliquingAngle = 0.0;
-            dim.XScale = 1.0;
-            dim.TextSize = 0.0;
-            dim.IsVertical = false;
-            dim.IsShapeFile = false;
-            dim.Font = new Autodesk.AutoCAD.GraphicsInterface.FontDescriptor();
-            tr.AddNewlyCreatedDBObject(dim, true);
-            db.Textstyle = dim.ObjectId;
+            TextStyleTableRecord romanStyle = new TextStyleTableRecord();
+            romanStyle.Name = "roman";
+            tt.Add(romanStyle);
+            romanStyle.FileName = "romans.shx";
+            romanStyle.PriorSize = 0.2;
+            romanStyle.ObliquingAngle = 0.0;
+            romanStyle.XScale = 1.0;
+            romanStyle.TextSize = 0.0;
+            romanStyle.IsVertical = false;
+            romanStyle.IsShapeFile = false;
+            romanStyle.Font = new Autodesk.AutoCAD.GraphicsInterface.FontDescriptor();
+            tr.AddNewlyCreatedDBObject(romanStyle, true);
+            db.Textstyle = romanStyle.ObjectId;
             tr.Commit();
         }
         void updatetablecellmargin(ref TableStyle acTableStyle)
@@ -785,7 +785,7 @@ namespace HyDrawVault_Revision
                 settingRowHeight = 0.2933;//7.45 mm
                 textHeight = 0.065;
             }
-            List<string> list = new List<string>();
+            List<string> longestTexts = new List<string>();
 
             // first column and row
             RevTable.Rows[0].Height = titlerowHeight;
@@ -839,18 +839,18 @@ namespace HyDrawVault_Revision
                         RevTable.Cells[rowIndex, col].TextString = data;
                         RevTable.Cells[rowIndex, col].Style = "_DATA";
                         oview.Rows[row].Cells[col].Value = dtRevTable.Rows[row][col].ToString();
-                        // list keeps the longest value seen per column, and on equal lengths the
+                        // longestTexts keeps the longest value seen per column, and on equal lengths the
                         // later value wins. It is filled only from non-null cells in row 0, so its
                         // indexes line up with the columns.
                         if (row == 0)
                         {
-                            list.Add(dtRevTable.Rows[row][col].ToString());
+                            longestTexts.Add(dtRevTable.Rows[row][col].ToString());
                         }
                         else
                         {
-                            if (list[col].Length <= dtRevTable.Rows[row][col].ToString().Length)
+                            if (longestTexts[col].Length <= dtRevTable.Rows[row][col].ToString().Length)
                             {
-                                list[col] = dtRevTable.Rows[row][col].ToString();
+                                longestTexts[col] = dtRevTable.Rows[row][col].ToString();
                             }
                         }
                     }
@@ -863,29 +863,29 @@ namespace HyDrawVault_Revision
             Editor editor = doc.Editor;
             HyDrawVault_utility.utility.VaultConfig vaultconfig = GetConfig();
             double colwidth;
-            HyDrawCAD2026_Utility.Settings drawingunit = HyDrawCAD2026_Utility.CUtility.ReadData(doc);
+            HyDrawCAD2026_Utility.Settings drawingSettings = HyDrawCAD2026_Utility.CUtility.ReadData(doc);
 
             for (int col = 0; col < RevTable.Columns.Count; col++)
             {
                 // A saved width is used when the header matches the configured name and the width
                 // for the drawing's unit is set. The configured columns must be in the same order
                 // as the table columns.
-                if (RevTable.Cells[1, col].TextString == vaultconfig.ColumnsField[col].Name && (drawingunit.DrawingUnit == HyDrawCAD2026_Utility.Settings.EnumUnitType.eFeetInches ? vaultconfig.ColumnsField[col].WidthInInches : vaultconfig.ColumnsField[col].WidthInMm) > 0)
+                if (RevTable.Cells[1, col].TextString == vaultconfig.ColumnsField[col].Name && (drawingSettings.DrawingUnit == HyDrawCAD2026_Utility.Settings.EnumUnitType.eFeetInches ? vaultconfig.ColumnsField[col].WidthInInches : vaultconfig.ColumnsField[col].WidthInMm) > 0)
                 {
                     //Setting the width from config while comparing
-                    if (drawingunit.DrawingUnit == HyDrawCAD2026_Utility.Settings.EnumUnitType.eFeetInches && vaultconfig.ColumnsField[col].WidthInInches > 0)
+                    if (drawingSettings.DrawingUnit == HyDrawCAD2026_Utility.Settings.EnumUnitType.eFeetInches && vaultconfig.ColumnsField[col].WidthInInches > 0)
                         RevTable.Columns[col].Width = vaultconfig.ColumnsField[col].WidthInInches;
-                    else if (drawingunit.DrawingUnit == HyDrawCAD2026_Utility.Settings.EnumUnitType.eMetricMKS && vaultconfig.ColumnsField[col].WidthInMm > 0)
+                    else if (drawingSettings.DrawingUnit == HyDrawCAD2026_Utility.Settings.EnumUnitType.eMetricMKS && vaultconfig.ColumnsField[col].WidthInMm > 0)
                         RevTable.Columns[col].Width = vaultconfig.ColumnsField[col].WidthInMm;
                 }
                 else
                 {
                     //Update if the name of the column is longer than the default row
                     // Without data rows the list is empty, so the header alone gives the width.
-                    while (list.Count <= col) list.Add(string.Empty);
-                    if (RevTable.Cells[1, col].TextString.Length >= list[col].Length)
+                    while (longestTexts.Count <= col) longestTexts.Add(string.Empty);
+                    if (RevTable.Cells[1, col].TextString.Length >= longestTexts[col].Length)
                     {
-                        list[col] = RevTable.Cells[1, col].TextString;
+                        longestTexts[col] = RevTable.Cells[1, col].TextString;
                     }
                     //calculating width by Length (in characters multiply by an average character width then + table margins and some extra padding.
                     double margin = 1.5;
@@ -902,12 +902,12 @@ namespace HyDrawVault_Revision
                     txtstyle.TextSize = textHeight;
                     // The width is the text extent plus twice the margin plus padding, rounded to
                     // two decimals. For example, a 30 mm extent gives 30 + 3 + 5 = 38.
-                    double len = txtstyle.ExtentsBox(list[col], true, false, null).MaxPoint.X + 2 * margin + extrawidth;
+                    double len = txtstyle.ExtentsBox(longestTexts[col], true, false, null).MaxPoint.X + 2 * margin + extrawidth;
                     colwidth = Math.Round(len, 2);
                     RevTable.Columns[col].Width = colwidth;
                     // The computed width is stored for the current unit, so the next run of the
                     // matching check above uses it instead of measuring again.
-                    if (drawingunit.DrawingUnit == HyDrawCAD2026_Utility.Settings.EnumUnitType.eFeetInches)
+                    if (drawingSettings.DrawingUnit == HyDrawCAD2026_Utility.Settings.EnumUnitType.eFeetInches)
                         vaultconfig.ColumnsField[col].WidthInInches = colwidth;
                     else
                         vaultconfig.ColumnsField[col].WidthInMm = colwidth;
