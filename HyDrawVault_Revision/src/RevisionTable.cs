@@ -132,8 +132,7 @@ namespace HyDrawVault_Revision
                 // carries that label is removed, not just one row.
                 if (oconfig.OmitIntialRow)
                 {
-                    var tmp = revisionfileobject.Where(Ver => Ver.FileRev.Label != RevisionListforomit[0]);
-                    revisionfileobject = tmp.ToList();
+                    revisionfileobject = revisionfileobject.Where(Ver => Ver.FileRev.Label != RevisionListforomit[0]).ToList();
                 }
             }
             List<File> filteredrevisionfileobject = new List<File>();
@@ -703,7 +702,6 @@ namespace HyDrawVault_Revision
         void AddRomanTextstyle()
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
-            Editor ed = doc.Editor;
             Database db = doc.Database;
             Transaction tr = doc.TransactionManager.StartTransaction();
             TextStyleTable tt = (TextStyleTable)tr.GetObject(db.TextStyleTableId, OpenMode.ForWrite);
@@ -859,8 +857,6 @@ namespace HyDrawVault_Revision
             }
 
             Document doc = Application.DocumentManager.MdiActiveDocument;
-            Database db = doc.Database;
-            Editor editor = doc.Editor;
             HyDrawVault_utility.utility.VaultConfig vaultconfig = GetConfig();
             double colwidth;
             HyDrawCAD2026_Utility.Settings drawingSettings = HyDrawCAD2026_Utility.CUtility.ReadData(doc);
@@ -940,7 +936,6 @@ namespace HyDrawVault_Revision
         }
         void AddRegAppTableRecord(string regAppName, Autodesk.AutoCAD.ApplicationServices.Document doc)
         {
-            Editor ed = doc.Editor;
             Database db = doc.Database;
             Transaction tr = doc.TransactionManager.StartTransaction();
             using (tr)
