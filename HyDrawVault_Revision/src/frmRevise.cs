@@ -88,9 +88,9 @@ namespace HyDrawVault_Revision
                 txtcomment.Text = string.Empty;
                 if (comments.Count() > 0)
                 {
-                    foreach (string str in comments)
+                    foreach (string comment in comments)
                     {
-                        cmbcomment.Items.Add(str);
+                        cmbcomment.Items.Add(comment);
                     }
                     // Selecting the first comment raises SelectedIndexChanged, which copies it
                     // into the text box; with no comments the text stays empty.
@@ -165,7 +165,6 @@ namespace HyDrawVault_Revision
             }
 
             Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            DocumentCollection dm = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager;
             string lastfilename = System.IO.Path.GetFileName(doc.Name);
             string directorypath = System.IO.Path.GetDirectoryName(doc.Name);
             string localfilepath = GetLocalFilePath();
