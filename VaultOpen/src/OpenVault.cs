@@ -511,7 +511,7 @@ namespace VaultOpen
                         }
                         else
                         {
-                            folderIcon = folderIcon = Properties.Resources.Closed_standing_folder_64_32_24_16;
+                            folderIcon = Properties.Resources.Closed_standing_folder_64_32_24_16;
                         }
                         e.Graphics.DrawImage(folderIcon, iconPoint);
                         Font font = e.Node.NodeFont;
