@@ -139,26 +139,26 @@ namespace VaultAPI_Interface
             localPath = localPath.Replace(vaultRootDirectory, "$");
             // Path.GetDirectoryName gives '/' separators under Mono; the walk below splits on '\'.
             localPath = localPath.Replace('/', '\\');
-            List<string> list = localPath.Split('\\').ToList();
-            bool flag = true;
+            List<string> segments = localPath.Split('\\').ToList();
+            bool folderNotFound = true;
             string checkFolder = localPath;
-            Folder folderByPath1 = null;
+            Folder folder = null;
             // Walks up the local path one segment at a time until the vault knows the folder. For
             // "$\A\B\C" with only "$/A" on the server, it tries "$/A/B/C", then "$/A/B", then
             // "$/A". The segments removed on the way down are created again after the loop.
-            while (flag)
+            while (folderNotFound)
             {
-                checkFolder = string.Join("/", list.ToArray());
+                checkFolder = string.Join("/", segments.ToArray());
                 try
                 {
-                    folderByPath1 = conn.WebServiceManager.DocumentService.GetFolderByPath(checkFolder);
-                    flag = false;
+                    folder = conn.WebServiceManager.DocumentService.GetFolderByPath(checkFolder);
+                    folderNotFound = false;
                 }
-                catch (Exception ex1)
+                catch (Exception)
                 {
                     // Drops the last segment and tries the shorter path. If even "$" fails, the
                     // list empties and the next RemoveAt throws.
-                    list.RemoveAt(list.Count - 1);
+                    segments.RemoveAt(segments.Count - 1);
                 }
             }
             checkFolder = checkFolder.Replace("/", "\\");
@@ -181,14 +181,13 @@ namespace VaultAPI_Interface
             // segments is parent first.
             foreach (string s in foldersToCreate)
             {
-                folderByPath1 = createNewFolder(folderByPath1.Id, conn, false, s);
+                folder = createNewFolder(folder.Id, conn, false, s);
             }
-            return folderByPath1;
+            return folder;
         }
 
         public static Autodesk.Connectivity.WebServices.File checkinfile(Connection conn, FileIteration ofileiteration, string comment, bool keepcheckout, Autodesk.Connectivity.WebServices.BOM obom, FileAssocParam[] fileassoc, FileClassification ofileclassification)
         {
-            Autodesk.Connectivity.WebServices.File checkinfile = (Autodesk.Connectivity.WebServices.File)ofileiteration;
             Folder actualLocationOnserver = conn.WebServiceManager.DocumentService.GetFolderById(ofileiteration.FolderId);
             // Looks the iteration up again by its working folder and name before check-in. The
             // passed file associations are sent; without them an empty array is sent.
@@ -211,9 +210,9 @@ namespace VaultAPI_Interface
             // The search operator code passed to the server, used unchanged for the file-name
             // condition.
             long operator_ = 1;
-            PropDef[] pDef = connection.WebServiceManager.PropertyService.GetPropertyDefinitionsByEntityClassId("FILE");
+            PropDef[] pDefs = connection.WebServiceManager.PropertyService.GetPropertyDefinitionsByEntityClassId("FILE");
             PropDef pd = null;
-            foreach (PropDef pdef in pDef)
+            foreach (PropDef pdef in pDefs)
             {
                 if (pdef.SysName == "ClientFileName")
                     pd = pdef;
@@ -314,9 +313,9 @@ namespace VaultAPI_Interface
                 System.IO.File.SetAttributes(filePath, System.IO.FileAttributes.Normal);
             }
             FilePathAbsolute file = new FilePathAbsolute(filePath);
-            Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities.Folder folder2 = new Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities.Folder(oconn, folder);
+            Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities.Folder folderEntity = new Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities.Folder(oconn, folder);
 
-            return oconn.FileManager.AddFile(folder2, Comment, null, oBom,
+            return oconn.FileManager.AddFile(folderEntity, Comment, null, oBom,
                                                             oFileClassification, false, file);
         }
 
@@ -506,11 +505,11 @@ namespace VaultAPI_Interface
             try
             {
                 Autodesk.Connectivity.WebServices.File[] fileVers = m_conn.WebServiceManager.DocumentService.GetFilesByMasterId(ofileiteration.EntityMasterId);
-                var updeddatevers = fileVers.Where(Ver => Ver.FileRev.Label == ReqRevision);
+                var requestedRevisionVers = fileVers.Where(Ver => Ver.FileRev.Label == ReqRevision);
                 // First() throws when no version carries the requested label, and the catch then
                 // returns null.
-                var sortedVers = updeddatevers.OrderByDescending(x => x.VerNum).First();
-                return new Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities.FileIteration(m_conn, m_conn.WebServiceManager.DocumentService.GetFileById(sortedVers.Id));
+                var latestVer = requestedRevisionVers.OrderByDescending(x => x.VerNum).First();
+                return new Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities.FileIteration(m_conn, m_conn.WebServiceManager.DocumentService.GetFileById(latestVer.Id));
             }
             catch { }
             return null;
@@ -536,10 +535,10 @@ namespace VaultAPI_Interface
                     if (fileinfo.FileRev.Label != CurrentRevision)
                     {
                         CurrentRevision = fileinfo.FileRev.Label;
-                        var updeddatevers = fileVers.Where(Ver => Ver.FileRev.Label == CurrentRevision);
+                        var revisionVers = fileVers.Where(Ver => Ver.FileRev.Label == CurrentRevision);
                         // Adds the highest version number carrying this revision label, which
                         // means one entry per revision group.
-                        filelist.Add(updeddatevers.OrderByDescending(x => x.VerNum).First());
+                        filelist.Add(revisionVers.OrderByDescending(x => x.VerNum).First());
                     }
                 }
                 return filelist;
@@ -554,7 +553,7 @@ namespace VaultAPI_Interface
             try
             {
                 List<Autodesk.Connectivity.WebServices.File> fileVers = GetLatestVersionFileOfAllRevisionAndAllversionofLatestRevision(m_conn, ofileiteration);
-                bool Result = false;
+                bool outOfDate = false;
                 // The last entry is taken as the latest revision, so this relies on the list
                 // keeping the server's version order.
                 string latestrevision = fileVers[fileVers.Count - 1].FileRev.Label;
@@ -568,7 +567,7 @@ namespace VaultAPI_Interface
                     if (fileVers[i].ModDate > doc.Database.Tdupdate)
                     {
                         if (fileVers[i].FileRev.Label != latestrevision)
-                            Result = true;
+                            outOfDate = true;
                         break;
                     }
                     else
@@ -582,7 +581,7 @@ namespace VaultAPI_Interface
                             {
                                 if (multipleduplicate)
                                 {
-                                    Result = true;
+                                    outOfDate = true;
                                     break;
                                 }
                                 else
@@ -592,13 +591,13 @@ namespace VaultAPI_Interface
                             }
                             else
                             {
-                                Result = false;
+                                outOfDate = false;
                                 break;
                             }
                         }
                     }
                 }
-                result = Result;
+                result = outOfDate;
             }
             catch { result = false; }
             return result;
@@ -616,8 +615,8 @@ namespace VaultAPI_Interface
                     if (fileinfo.FileRev.Label != CurrentRevision)
                     {
                         CurrentRevision = fileinfo.FileRev.Label;
-                        var updeddatevers = fileVers.Where(Ver => Ver.FileRev.Label == CurrentRevision);
-                        filelist.Add(updeddatevers.OrderByDescending(x => x.VerNum).First());
+                        var revisionVers = fileVers.Where(Ver => Ver.FileRev.Label == CurrentRevision);
+                        filelist.Add(revisionVers.OrderByDescending(x => x.VerNum).First());
                     }
                 }
                 return filelist;
@@ -711,14 +710,14 @@ namespace VaultAPI_Interface
                 {
                     // Adds every version of each collected revision, not only the newest one.
                     // Revisions keep the order in which they were first seen.
-                    var latestrevisionVers = fileVers.Where(Ver => Ver.FileRev.Label == revision);
-                    if (latestrevisionVers != null)
+                    var revisionVers = fileVers.Where(Ver => Ver.FileRev.Label == revision);
+                    if (revisionVers != null)
                     {
-                        if (latestrevisionVers.Count() < 1)
+                        if (revisionVers.Count() < 1)
                         {
                             continue;
                         }
-                        files.AddRange(latestrevisionVers);
+                        files.AddRange(revisionVers);
                     }
                 }
                 return files;
@@ -758,8 +757,7 @@ namespace VaultAPI_Interface
                 // dictionary gives an empty string.
                 var propertyDef = propertydefinationdict[propertyname];
                 var appliedPropertyValue = m_conn.PropertyManager.GetPropertyValue(fileIter, propertyDef, null);
-                string value = appliedPropertyValue.ToString();
-                return value;
+                return appliedPropertyValue.ToString();
             }
             catch (Exception ex) { }
             return string.Empty;
@@ -767,13 +765,13 @@ namespace VaultAPI_Interface
 
         public static string GetLocalizedReleasedNameFromLyfCycleDefinationID(Connection m_conn, long definationID)
         {
-            var allstates = m_conn.WebServiceManager.LifeCycleService.GetAllLifeCycleDefinitions();
-            var rootStates = allstates.Where(ReqState => ReqState.Id == definationID);
-            if (rootStates.Count() <= 0)
+            var allDefinitions = m_conn.WebServiceManager.LifeCycleService.GetAllLifeCycleDefinitions();
+            var matchingDefinitions = allDefinitions.Where(ReqState => ReqState.Id == definationID);
+            if (matchingDefinitions.Count() <= 0)
             {
                 return string.Empty;
             }
-            Autodesk.Connectivity.WebServices.LfCycState[] states = rootStates.ElementAt(0).StateArray;
+            Autodesk.Connectivity.WebServices.LfCycState[] states = matchingDefinitions.ElementAt(0).StateArray;
             foreach (var state in states)
             {
                 // The internal name is compared against "released", while the returned value is
