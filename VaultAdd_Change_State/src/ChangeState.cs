@@ -52,7 +52,7 @@ namespace VaultAdd_Change_State
 
 		public ChangeState(Connection Conn, FileIteration fileiter = null)
 		{
-			if ((object)resmanager == null)
+			if (resmanager == null)
 			{
 				resmanager = new VaultLocalization.ResManager();
 			}
@@ -69,28 +69,28 @@ namespace VaultAdd_Change_State
 		{
 			FileLfCyc fileLfCyc = VConn.WebServiceManager.DocumentService.GetFileById(alreadycheckedinfileiter.EntityIterationId).FileLfCyc;
 			CurrentState.Text = fileLfCyc.LfCycStateName;
-			IEnumerable<LfCycDef> enumerable = from ReqState in mgr.LifeCycleService.GetAllLifeCycleDefinitions()
+			IEnumerable<LfCycDef> definitions = from ReqState in mgr.LifeCycleService.GetAllLifeCycleDefinitions()
 				where ReqState.Id == alreadycheckedinfileiter.LifecycleInfo.DefinitionId
 				select ReqState;
-			if (enumerable.Count() == 0)
+			if (definitions.Count() == 0)
 			{
 				MessageBox.Show(resmanager.GetString("FileDoesNotHaveAlifecycleDefinitionAssigned"), resmanager.GetString("ChangeStateSmall"));
 				Close();
 				return;
 			}
-			LblSelect_New_State.Text = enumerable.ElementAt(0).DispName + " " + resmanager.GetString("States");
+			LblSelect_New_State.Text = definitions.ElementAt(0).DispName + " " + resmanager.GetString("States");
 			dataGridView1.Rows.Clear();
-			for (int i = 0; i < enumerable.ElementAt(0).StateArray.Count(); i++)
+			for (int i = 0; i < definitions.ElementAt(0).StateArray.Count(); i++)
 			{
-				if (enumerable.ElementAt(0).StateArray[i].DispName != VConn.WebServiceManager.DocumentService.GetFileById(alreadycheckedinfileiter.EntityIterationId).FileLfCyc.LfCycStateName)
+				if (definitions.ElementAt(0).StateArray[i].DispName != VConn.WebServiceManager.DocumentService.GetFileById(alreadycheckedinfileiter.EntityIterationId).FileLfCyc.LfCycStateName)
 				{
-					dataGridView1.Rows.Add(i.ToString(), enumerable.ElementAt(0).StateArray[i].DispName.ToString());
-					dataGridView1.Rows[dataGridView1.Rows.Count - 1].Tag = enumerable.ElementAt(0).StateArray[i].Id;
-					dataGridView1.Rows[dataGridView1.Rows.Count - 1].Cells[0].Tag = enumerable.ElementAt(0).StateArray[i].Name.ToString();
+					dataGridView1.Rows.Add(i.ToString(), definitions.ElementAt(0).StateArray[i].DispName.ToString());
+					dataGridView1.Rows[dataGridView1.Rows.Count - 1].Tag = definitions.ElementAt(0).StateArray[i].Id;
+					dataGridView1.Rows[dataGridView1.Rows.Count - 1].Cells[0].Tag = definitions.ElementAt(0).StateArray[i].Name.ToString();
 				}
 				else
 				{
-					CurrentState.Tag = enumerable.ElementAt(0).StateArray[i].Name.ToString();
+					CurrentState.Tag = definitions.ElementAt(0).StateArray[i].Name.ToString();
 				}
 			}
 			dataGridView1.Columns[0].Visible = false;
@@ -105,9 +105,8 @@ namespace VaultAdd_Change_State
 			try
 			{
 				Document document = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-				DocumentCollection documentManager = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager;
-				string text = Path.GetFileName(document.Name);
-				string text2 = Path.GetDirectoryName(document.Name);
+				string fileName = Path.GetFileName(document.Name);
+				string folderPath = Path.GetDirectoryName(document.Name);
 				string localFilePath = GetLocalFilePath();
 				if (dataGridView1.SelectedRows.Count > 0)
 				{
@@ -118,7 +117,7 @@ namespace VaultAdd_Change_State
 					else
 					{
 						// The local copy is replaced only once the vault has changed the state.
-						VConn.WebServiceManager.DocumentServiceExtensions.UpdateFileLifeCycleStates(new long[1] { alreadycheckedinfileiter.EntityMasterId }, new long[1] { long.Parse(((object)dataGridView1.SelectedRows[0].Tag).ToString().Split('/')[0]) }, txtcomment.Text);
+						VConn.WebServiceManager.DocumentServiceExtensions.UpdateFileLifeCycleStates(new long[1] { alreadycheckedinfileiter.EntityMasterId }, new long[1] { long.Parse(dataGridView1.SelectedRows[0].Tag.ToString().Split('/')[0]) }, txtcomment.Text);
 						if (System.IO.File.Exists(localFilePath))
 						{
 							try
@@ -133,7 +132,7 @@ namespace VaultAdd_Change_State
 								return;
 							}
 						}
-						FileIteration fileIteration = VaultAPI_Interface.AutodeskVault.getFileIteration(text2, text.Trim(), VConn);
+						FileIteration fileIteration = VaultAPI_Interface.AutodeskVault.getFileIteration(folderPath, fileName.Trim(), VConn);
 						VaultAPI_Interface.AutodeskVault.Downloadfiles(VConn, fileIteration);
 					}
 					Close();
@@ -162,8 +161,7 @@ namespace VaultAdd_Change_State
 			try
 			{
 				Document document = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-				HostApplicationServices current = HostApplicationServices.Current;
-				result = current.FindFile(document.Name, document.Database, FindFileHint.Default);
+				result = HostApplicationServices.Current.FindFile(document.Name, document.Database, FindFileHint.Default);
 			}
 			catch
 			{
@@ -183,10 +181,10 @@ namespace VaultAdd_Change_State
 				Graphics graphics = e.Graphics;
 				using (Brush brush = (((e.State & DrawItemState.Selected) == DrawItemState.Selected) ? new SolidBrush(SystemColors.Highlight) : new SolidBrush(e.BackColor)))
 				{
-					using (Brush brush2 = new SolidBrush(e.ForeColor))
+					using (Brush textBrush = new SolidBrush(e.ForeColor))
 					{
 						graphics.FillRectangle(brush, e.Bounds);
-						graphics.DrawString(comboBox.Items[e.Index].ToString(), e.Font, brush2, e.Bounds, StringFormat.GenericDefault);
+						graphics.DrawString(comboBox.Items[e.Index].ToString(), e.Font, textBrush, e.Bounds, StringFormat.GenericDefault);
 					}
 				}
 			}
@@ -213,17 +211,17 @@ namespace VaultAdd_Change_State
 				return;
 			}
 			txtcomment.ReadOnly = false;
-			IEnumerable<LfCycDef> enumerable = from ReqState in VConn.WebServiceManager.LifeCycleService.GetAllLifeCycleDefinitions()
+			IEnumerable<LfCycDef> definitions = from ReqState in VConn.WebServiceManager.LifeCycleService.GetAllLifeCycleDefinitions()
 				where ReqState.Id == alreadycheckedinfileiter.LifecycleInfo.DefinitionId
 				select ReqState;
-			IEnumerable<string[]> enumerable2 = from ReqState in enumerable.ElementAt(0).StateArray
+			IEnumerable<string[]> commentArrays = from ReqState in definitions.ElementAt(0).StateArray
 				where ReqState.Id == (long)dataGridView1.SelectedRows[0].Tag
 				select ReqState.CommArray;
 			cmbcomment.Items.Clear();
 			txtcomment.Text = string.Empty;
-			if (enumerable2.Count() > 0)
+			if (commentArrays.Count() > 0)
 			{
-				foreach (string item in enumerable2.ElementAt(0))
+				foreach (string item in commentArrays.ElementAt(0))
 				{
 					cmbcomment.Items.Add(item);
 				}
